@@ -1,0 +1,36 @@
+using System.Windows;
+
+using Autodesk.Revit;
+using Autodesk.Revit.Attributes;
+using Autodesk.Revit.UI;
+using Autodesk.Revit.DB;
+
+
+namespace Revit.Archive
+{
+    /// <summary>
+    /// 创建图框
+    /// </summary>
+    [Transaction(TransactionMode.Manual)]
+    [Regeneration(RegenerationOption.Manual)]
+    [Journaling(JournalingMode.NoCommandData)]
+    public class CreateTitleBlock : IExternalCommand
+    {
+        /// <summary>
+        /// The result mirrors the bool from RevitHelper.CreateTitleBlock, so this command never
+        /// reports Cancelled.
+        /// </summary>
+        public Result Execute(ExternalCommandData revit, ref string message, ElementSet elements)
+        {
+            UIApplication uiapp = revit.Application;
+            if (RevitHelper.CreateTitleBlock(uiapp))
+            {
+                return Result.Succeeded;
+            }
+            else
+            {
+                return Result.Failed;
+            }
+        }
+    }
+}

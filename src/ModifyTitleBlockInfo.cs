@@ -1,0 +1,38 @@
+using System.Windows;
+
+
+using Autodesk.Revit;
+using Autodesk.Revit.Attributes;
+using Autodesk.Revit.UI;
+using Autodesk.Revit.DB;
+
+namespace Revit.Archive
+{
+    /// <summary>
+    /// 重新链接图框信息
+    /// </summary>
+    [Transaction(TransactionMode.Manual)]
+    [Regeneration(RegenerationOption.Manual)]
+    [Journaling(JournalingMode.NoCommandData)]
+    public class ModifyTitleBlockInfo : IExternalCommand
+    {
+        /// <summary>
+        /// The result mirrors the bool from RevitHelper.ModifyTitleBlockInfo, so this command never
+        /// reports Cancelled.
+        /// </summary>
+        public Result Execute(ExternalCommandData revit, ref string message, ElementSet elements)
+        {
+            UIApplication uiapp = revit.Application;
+            if (RevitHelper.ModifyTitleBlockInfo(uiapp))
+            {
+                return Result.Succeeded;
+            }
+            else
+            {
+                return Result.Failed;
+            }
+        }
+    }
+
+   
+}
