@@ -27,7 +27,7 @@ namespace Revit.Archive
             if (uiapp.ActiveUIDocument.Document == null) return Result.Failed;
             UIDocument uidoc = uiapp.ActiveUIDocument;
             Document doc = uidoc.Document;
-            Form_UpdateTQ form = new Form_UpdateTQ();
+            Form_AddTQ form = new Form_AddTQ();
             form.initView(false);
             if (form.ShowDialog() == DialogResult.OK)
             {

@@ -8,4 +8,14 @@ namespace Revit.Archive
     public delegate void TransferCompletedEventHandler(object obj);
 
     public delegate void TransferFileItemProgressEventHandler(object obj);
+
+    /// <summary>
+    /// Advances a progress bar by value (ProgressBar.Increment), invoked on the UI thread.
+    /// </summary>
+    public delegate void IncrementProgress(int value);
+
+    /// <summary>
+    /// Sets a label's text from a worker thread through Control.Invoke.
+    /// </summary>
+    public delegate void SafeCallBackSetLabelText(string text);
 }

@@ -555,12 +555,12 @@ namespace Revit.Archive
 
 
                 //修改数据库
-                DrawBlockCategory dbc = currentNode.Tag as DrawBlockCategory;
-                dbc.ParentID = (tn.Tag as DrawBlockCategory).ID;
+                TitleBlockCategory dbc = currentNode.Tag as TitleBlockCategory;
+                dbc.ParentID = (tn.Tag as TitleBlockCategory).ID;
                 // The moved category gets the target's Number plus one, as two digits. Example:
                 // target "03" gives "04", and target "9" gives "10".
-                dbc.Number = (Convert.ToInt32((tn.Tag as DrawBlockCategory).Number) + 1).ToString("00");
-                ServiceHepler_CAD.MLSService.DrawBlockCategory_Update(dbc);
+                dbc.Number = (Convert.ToInt32((tn.Tag as TitleBlockCategory).Number) + 1).ToString("00");
+                ServiceHepler_CAD.MLSService.TitleBlockCategory_Update(dbc);
 
                 //界面修改
                 currentNode.Parent.Nodes.Remove(currentNode); //在父节点中移除当前节点
@@ -589,12 +589,12 @@ namespace Revit.Archive
                     return;
 
                 //修改数据库
-                DrawBlockFile dbf = currentRow.Tag as DrawBlockFile;
+                TitleBlockFile dbf = currentRow.Tag as TitleBlockFile;
                 // Dropping a file onto the category it already belongs to does nothing.
-                if (dbf.ParentID == (tn.Tag as DrawBlockCategory).ID) return;
-                dbf.ParentID = (tn.Tag as DrawBlockCategory).ID;
-                dbf.ParentName = (tn.Tag as DrawBlockCategory).Name;
-                ServiceHepler_CAD.MLSService.DrawBlockFile_Update(dbf);
+                if (dbf.ParentID == (tn.Tag as TitleBlockCategory).ID) return;
+                dbf.ParentID = (tn.Tag as TitleBlockCategory).ID;
+                dbf.ParentName = (tn.Tag as TitleBlockCategory).Name;
+                ServiceHepler_CAD.MLSService.TitleBlockFile_Update(dbf);
                 //界面刷新
                 tn.Expand();
                 treeView_Block.SelectedNode = tn;

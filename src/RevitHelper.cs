@@ -1341,9 +1341,9 @@ namespace Revit.Archive
                 if (!InitSharedParametersForTitleBlock(doc))
                     return false;
 
-                Form_UpdateTQ frm = new Form_UpdateTQ();
+                Form_AddTQ frm = new Form_AddTQ();
                 frm.Text = "修改图签类型";
-                Form_UpdateTQ dlg = frm;
+                Form_AddTQ dlg = frm;
                 if (dlg != null)
                 {
                     dlg.initView(true);
