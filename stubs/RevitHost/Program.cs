@@ -23,6 +23,9 @@ namespace RevitHost
         [STAThread]
         private static int Main(string[] args)
         {
+            // Mono's WCF client waits on the calling thread for a reply it posts to that thread's synchronization
+            // context, so a service call from a dialog would hang; Revit on Windows has no such wait.
+            System.Windows.Forms.WindowsFormsSynchronizationContext.AutoInstall = false;
             if (args.Length < 2 || args.Length > 3)
             {
                 Console.Error.WriteLine(Usage);

@@ -27,6 +27,12 @@ namespace Revit.Archive.Tests
         /// <summary>Forms that nobody answered, closed by the timer.</summary>
         public readonly List<string> Unanswered = new List<string>();
 
+        static Ui()
+        {
+            // As in the host stand-in: Mono's WCF client would wait for a reply posted to the blocked UI thread.
+            WindowsFormsSynchronizationContext.AutoInstall = false;
+        }
+
         public Ui()
         {
             timer.Tick += Tick;
