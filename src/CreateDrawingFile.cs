@@ -31,7 +31,7 @@ namespace Revit.Archive
             form.initView(false);
             if (form.ShowDialog() == DialogResult.OK)
             {
-                RevitHelper.InsertTQ(doc);
+                RevitHelper.InsertTQ(doc, form.FullFileName);
             }
             return Result.Succeeded;
         }

@@ -271,6 +271,19 @@ namespace Revit.Archive
             }
         }
 
+        /// <summary>
+        /// 获取当前拖放的是数据列表的行
+        /// </summary>
+        private void dataGridView_Block_MouseMove(object sender, MouseEventArgs e)
+        {
+            if (IsAllowDrag && e.Button == MouseButtons.Left && dataGridView_Block.CurrentRow != null)
+            {
+                // SourceType 1 marks a drag that started in the grid.
+                SourceType = 1;
+                this.dataGridView_Block.DoDragDrop(dataGridView_Block.CurrentRow, DragDropEffects.Move);
+            }
+        }
+
         private void treeView_Block_DragDrop(object sender, DragEventArgs e)
         {
             if (IsAllowDrop)
@@ -589,7 +602,7 @@ namespace Revit.Archive
                     return;
 
                 //修改数据库
-                TitleBlockFile dbf = currentRow.Tag as TitleBlockFile;
+                TitleBlockFile dbf = ServiceHepler_CAD.MLSService.TitleBlockFile_GetByID((currentRow.DataBoundItem as TitleBlockFile).ID);
                 // Dropping a file onto the category it already belongs to does nothing.
                 if (dbf.ParentID == (tn.Tag as TitleBlockCategory).ID) return;
                 dbf.ParentID = (tn.Tag as TitleBlockCategory).ID;
@@ -891,6 +904,7 @@ namespace Revit.Archive
             this.dataGridView_Block.SelectionMode = System.Windows.Forms.DataGridViewSelectionMode.FullRowSelect;
             this.dataGridView_Block.Size = new System.Drawing.Size(633, 435);
             this.dataGridView_Block.TabIndex = 2;
+            this.dataGridView_Block.MouseMove += new System.Windows.Forms.MouseEventHandler(this.dataGridView_Block_MouseMove);
             // 
             // contextMenuStrip_Right
             // 

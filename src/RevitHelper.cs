@@ -1404,11 +1404,11 @@ namespace Revit.Archive
             return true;
         }
         #region 其他
-        public static void InsertTQ(Document doc)
+        public static void InsertTQ(Document doc, string FullFileName)
         {
             Transaction trans = new Transaction(doc, "加载族");
             trans.Start();
-            doc.LoadFamily("D:\\---三维归档\\横向A0_水平----yf001.rfa");
+            doc.LoadFamily(FullFileName);
             trans.Commit();
 
             FamilySymbol famSymbol = null;
@@ -1419,7 +1419,7 @@ namespace Revit.Archive
             foreach (var v in fss)
             {
                 famSymbol = v as FamilySymbol;
-                if (null != famSymbol && famSymbol.Name == "横向A0_水平----yf001")
+                if (null != famSymbol && famSymbol.Name == System.IO.Path.GetFileNameWithoutExtension(FullFileName))
                     break;
             }
             Transaction trans2 = new Transaction(doc, "创建viewSheet");
