@@ -445,7 +445,7 @@ namespace Revit.Archive
         {
             SameDestinationFtpTransferFileItemCollection Coll = new SameDestinationFtpTransferFileItemCollection();
 
-            if (fType == FTPType.EDCPFTP)
+            if (fType == FTPType.RevitArchiveSite)
             {
                 Coll.AddFolderName("Pdf");
             }

@@ -229,7 +229,7 @@ namespace Revit.Archive
             Document doc = uiApp.ActiveUIDocument.Document;
 
             List<ViewSheet> ViewSheetList = GetAllViewSheet(doc);
-            string barCode = "*E2974D3D-6662*";
+            string barCode = "E2974D3D-6662";
 
             GetAllGraphicStyle(doc);
             _ThinLineGraphicsStyle = GetGraphicsStyleByName("条码细线");
@@ -1098,7 +1098,8 @@ namespace Revit.Archive
                 PrinterSettings.StringCollection collection = PrinterSettings.InstalledPrinters;
                 // Stops at the first exact, case-sensitive name match.
                 string[] nameArr = new string[collection.Count];
-                collection.CopyTo(nameArr, 0);
+                // Mono leaves StringCollection.CopyTo(string[], int) unimplemented; the ICollection one copies the same.
+                ((System.Collections.ICollection)collection).CopyTo(nameArr, 0);
                 List<string> printers = new List<string>();
                 foreach (string name in nameArr)
                 {

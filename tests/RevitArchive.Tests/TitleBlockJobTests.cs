@@ -14,15 +14,50 @@ namespace Revit.Archive.Tests
         /// <summary>What a user does in Form_AddTQ: picks a file, 横式/立式, a size and a lengthening, then 确定.</summary>
         internal static void Choose(Form_AddTQ form, string file, bool horizontal, string size, int whole, int eighths)
         {
-            DataGridView grid = Ui.Get<DataGridView>(form, "dataGridView_Block");
-            DataGridViewRow row = grid.Rows.Cast<DataGridViewRow>().First(r => ((TitleBlockFile)r.DataBoundItem).Name.Contains(file));
-            grid.CurrentCell = row.Cells[0];
-            row.Selected = true;
+            Pick(form, file);
             Ui.Get<RadioButton>(form, horizontal ? "rbH" : "rbL").Checked = true;
             Ui.Get<RadioButton>(form, size).Checked = true;
             Ui.Get<ComboBox>(form, "comboMultiple1").SelectedIndex = whole;
             Ui.Get<ComboBox>(form, "comboMultiple2").SelectedIndex = eighths;
             Ui.Get<Button>(form, "button_Insert").PerformClick();
+        }
+
+        static void Pick(Form_AddTQ form, string file)
+        {
+            DataGridView grid = Ui.Get<DataGridView>(form, "dataGridView_Block");
+            DataGridViewRow row = grid.Rows.Cast<DataGridViewRow>().First(r => ((TitleBlockFile)r.DataBoundItem).Name.Contains(file));
+            grid.CurrentCell = row.Cells[0];
+            row.Selected = true;
+        }
+
+        [Fact]
+        public void TitleBlockDialogEnablesSizesByOrientationCountsEighthsAndRefusesFramesOver2230()
+        {
+            bool a3Vertical = true, a3Horizontal = false, stayed = false;
+            object[] parameters = null;
+            using (Ui ui = new Ui().On<Form_AddTQ>(f =>
+            {
+                Pick(f, "竖向图签");
+                a3Vertical = Ui.Get<RadioButton>(f, "rbA3").Enabled;
+                Pick(f, "横向图签");
+                a3Horizontal = Ui.Get<RadioButton>(f, "rbA3").Enabled;
+                Choose(f, "横向图签", true, "rbA0", 1, 0);
+                stayed = f.Visible && f.DialogResult == DialogResult.None;
+                Ui.Get<ComboBox>(f, "comboMultiple1").SelectedIndex = 2;
+                Ui.Get<ComboBox>(f, "comboMultiple2").SelectedIndex = 3;
+                parameters = f.GetParameters();
+                Choose(f, "横向图签", true, "rbA0", 0, 7);
+            }))
+            using (Form_AddTQ form = new Form_AddTQ())
+            {
+                form.initView(true);
+                Assert.Equal(DialogResult.OK, form.ShowDialog());
+                Assert.Equal(new[] { "图框长度大于2230" }, ui.Messages);
+            }
+            Assert.False(a3Vertical);
+            Assert.True(a3Horizontal);
+            Assert.True(stayed);
+            Assert.Equal(new object[] { true, "A0", 2.375 }, parameters);
         }
 
         static double[] Sizes(Element block)
