@@ -1,25 +1,23 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Net;
-using System.Threading;
-using FluentFTP;
 
 namespace WCF.FileTransfer.Ftp
 {
     /// <summary>
     /// A stateful FTP session driven step by step (connect, log in, change folders, move files),
-    /// handing the work on to FluentFTP's FtpClient. An error reply of the server surfaces as
-    /// FtpReplyException with its reply code.
+    /// handing the work on to the framework's FtpWebRequest (synchronous, passive): the session
+    /// keeps the server, the login and the current folder, and each step is one request. An error
+    /// reply of the server surfaces as FtpReplyException with its reply code.
     /// </summary>
     public class FtpFileTransferService
     {
-        private FtpClient _client;
+        private IPEndPoint _endPoint;
+        private NetworkCredential _credentials;
+        private readonly List<string> _folders = new List<string>();
+        private volatile bool _connected;
         private volatile bool _aborted;
-
-        /// <summary>
-        /// Bytes of the current file reported so far.
-        /// </summary>
-        private long _fileBytes;
 
         /// <summary>
         /// 传输进度，BytesTransferred为当前文件已传输的字节数
@@ -28,21 +26,17 @@ namespace WCF.FileTransfer.Ftp
 
         public bool Connected
         {
-            get
-            {
-                FtpClient client = _client;
-                return client != null && client.IsConnected;
-            }
+            get { return _connected; }
         }
 
         /// <summary>
-        /// Remembers the server. FluentFTP signs in as it connects, so the control connection
-        /// opens in Login.
+        /// Remembers the server; the server is first asked in Login.
         /// </summary>
         public void Connect(IPEndPoint endPoint)
         {
             _aborted = false;
-            _client = new FtpClient(endPoint.Address.ToString(), endPoint.Port, new NetworkCredential("anonymous", "anonymous@"));
+            _endPoint = endPoint;
+            _folders.Clear();
         }
 
         /// <summary>
@@ -53,20 +47,32 @@ namespace WCF.FileTransfer.Ftp
             Login("anonymous", "anonymous@");
         }
 
+        /// <summary>
+        /// Signs in by asking the server for its login folder, so a refused login fails here.
+        /// </summary>
         public void Login(string userName, string password)
         {
-            FtpClient client = GetClient();
-            client.Credentials = new NetworkCredential(userName, password);
-            Run(() => { client.Connect(); return true; });
+            _credentials = new NetworkCredential(userName, password);
+            Run(Request(WebRequestMethods.Ftp.PrintWorkingDirectory, "").GetResponse).Close();
+            _connected = true;
         }
 
         /// <summary>
-        /// 进入当前文件夹下的子文件夹
+        /// 进入当前文件夹下的子文件夹，文件夹不存在时服务器返回错误
         /// </summary>
         public void ChangeCurrentFolder(string folderName)
         {
-            FtpClient client = GetClient();
-            Run(() => { client.SetWorkingDirectory(folderName); return true; });
+            _folders.Add(folderName);
+            // Listing the folder enters it first (CWD), so a folder that cannot be reached fails here.
+            try
+            {
+                Run(Request(WebRequestMethods.Ftp.ListDirectory, "").GetResponse).Close();
+            }
+            catch
+            {
+                _folders.RemoveAt(_folders.Count - 1);
+                throw;
+            }
         }
 
         /// <summary>
@@ -74,15 +80,18 @@ namespace WCF.FileTransfer.Ftp
         /// </summary>
         public void CreateFolder(string folderName)
         {
-            Command("MKD " + folderName);
+            Run(Request(WebRequestMethods.Ftp.MakeDirectory, folderName).GetResponse).Close();
         }
 
         /// <summary>
-        /// 返回上一级文件夹（CDUP）
+        /// 返回上一级文件夹
         /// </summary>
         public void ChangeToParentFolder()
         {
-            Command("CDUP");
+            if (_folders.Count > 0)
+            {
+                _folders.RemoveAt(_folders.Count - 1);
+            }
         }
 
         /// <summary>
@@ -90,17 +99,21 @@ namespace WCF.FileTransfer.Ftp
         /// </summary>
         public void SendFile(string localFileName, string remoteFileName)
         {
-            FtpClient client = GetClient();
             if (!File.Exists(localFileName))
             {
                 throw new FileNotFoundException("本地文件不存在：" + localFileName, localFileName);
             }
-            OnFileTransferStatus(0);
-            FtpStatus status = Run(() => client.UploadFile(localFileName, remoteFileName, FtpRemoteExists.Overwrite, false, FtpVerify.None, OnProgress));
-            if (status != FtpStatus.Success)
+            FtpWebRequest request = Request(WebRequestMethods.Ftp.UploadFile, remoteFileName);
+            using (FileStream local = File.OpenRead(localFileName))
             {
-                throw new IOException("上传文件失败：" + localFileName);
+                request.ContentLength = local.Length;
+                OnFileTransferStatus(0);
+                using (Stream remote = Run(request.GetRequestStream))
+                {
+                    Copy(local, remote);
+                }
             }
+            Run(request.GetResponse).Close();
         }
 
         /// <summary>
@@ -108,18 +121,13 @@ namespace WCF.FileTransfer.Ftp
         /// </summary>
         public void ReceiveFile(string remoteFileName, string localFileName)
         {
-            FtpClient client = GetClient();
+            FtpWebRequest request = Request(WebRequestMethods.Ftp.DownloadFile, remoteFileName);
             OnFileTransferStatus(0);
-            FtpStatus status = Run(() => client.DownloadFile(localFileName, remoteFileName, FtpLocalExists.Overwrite, FtpVerify.None, OnProgress));
-            if (status != FtpStatus.Success)
+            using (WebResponse response = Run(request.GetResponse))
+            using (Stream remote = response.GetResponseStream())
+            using (FileStream local = File.Create(localFileName))
             {
-                // FluentFTP reports a missing remote file as a failed status, not as the server's
-                // 550 reply to RETR, so that reply is rebuilt here.
-                if (!Run(() => client.FileExists(remoteFileName)))
-                {
-                    throw new FtpReplyException(new FtpReply(550, "文件不存在：" + remoteFileName), null);
-                }
-                throw new IOException("下载文件失败：" + remoteFileName);
+                Copy(remote, local);
             }
         }
 
@@ -133,86 +141,56 @@ namespace WCF.FileTransfer.Ftp
         }
 
         /// <summary>
-        /// Closes the session. After Abort the client is closed in the background, so a caller
-        /// on the UI thread never waits for the transfer thread to let go of it.
+        /// Ends the session; each request has already closed its connection.
         /// </summary>
         public void Disconnect()
         {
-            FtpClient client = _client;
-            if (client == null)
-            {
-                return;
-            }
-            _client = null;
-            if (_aborted)
-            {
-                ThreadPool.QueueUserWorkItem(state => CloseClient(client));
-            }
-            else
-            {
-                CloseClient(client);
-            }
-        }
-
-        private static void CloseClient(FtpClient client)
-        {
-            try
-            {
-                if (client.IsConnected)
-                {
-                    client.Disconnect();
-                }
-            }
-            catch (Exception)
-            {
-                // The connection may already be gone; disposing below is all that is left.
-            }
-            finally
-            {
-                client.Dispose();
-            }
-        }
-
-        private FtpClient GetClient()
-        {
-            FtpClient client = _client;
-            if (client == null)
-            {
-                throw new InvalidOperationException("FTP连接尚未建立");
-            }
-            return client;
+            _connected = false;
         }
 
         /// <summary>
-        /// Sends a raw command; an error reply throws FtpReplyException.
+        /// A request for a name in the current folder ("": the current folder itself).
         /// </summary>
-        private void Command(string command)
+        private FtpWebRequest Request(string method, string name)
         {
-            FtpClient client = GetClient();
-            FluentFTP.FtpReply reply = Run(() => client.Execute(command));
-            if (!reply.Success)
+            if (_endPoint == null || _credentials == null)
             {
-                throw new FtpReplyException(new FtpReply(ParseCode(reply.Code), reply.Message), null);
+                throw new InvalidOperationException("FTP连接尚未建立");
             }
+            string path = "";
+            foreach (string folder in _folders)
+            {
+                path += Uri.EscapeDataString(folder) + "/";
+            }
+            path += Uri.EscapeDataString(name);
+            FtpWebRequest request = (FtpWebRequest)WebRequest.Create("ftp://" + _endPoint + "/" + path);
+            request.Method = method;
+            request.Credentials = _credentials;
+            request.UsePassive = true;
+            request.UseBinary = true;
+            request.KeepAlive = false;
+            return request;
         }
 
-        private void OnProgress(FtpProgress progress)
+        private void Copy(Stream from, Stream to)
         {
-            if (_aborted)
+            byte[] buffer = new byte[8192];
+            long bytes = 0;
+            int count;
+            while ((count = from.Read(buffer, 0, buffer.Length)) > 0)
             {
-                throw new OperationCanceledException("文件传输已取消");
-            }
-            // FluentFTP ends an upload with a report of 0 bytes; the count only goes up within
-            // one file.
-            if (progress.TransferredBytes >= _fileBytes)
-            {
-                OnFileTransferStatus(progress.TransferredBytes);
+                if (_aborted)
+                {
+                    throw new OperationCanceledException("文件传输已取消");
+                }
+                to.Write(buffer, 0, count);
+                bytes += count;
+                OnFileTransferStatus(bytes);
             }
         }
 
         private void OnFileTransferStatus(long bytesTransferred)
         {
-            _fileBytes = bytesTransferred;
             FileTransferStatusEventHandler handler = FileTransferStatus;
             if (handler != null)
             {
@@ -221,34 +199,24 @@ namespace WCF.FileTransfer.Ftp
         }
 
         /// <summary>
-        /// Runs a FluentFTP call and turns the server's error reply found anywhere in the
-        /// exception chain (FtpCommandException, FtpAuthenticationException) into FtpReplyException.
+        /// Runs a step of the request; the server's error reply throws FtpReplyException, any
+        /// other failure (no answer) its own exception.
         /// </summary>
-        private static T Run<T>(Func<T> action)
+        private static T Run<T>(Func<T> step)
         {
             try
             {
-                return action();
+                return step();
             }
-            catch (Exception ex)
+            catch (WebException ex)
             {
-                for (Exception inner = ex; inner != null; inner = inner.InnerException)
+                FtpWebResponse response = ex.Response as FtpWebResponse;
+                if (ex.Status != WebExceptionStatus.ProtocolError || response == null)
                 {
-                    FtpCommandException commandException = inner as FtpCommandException;
-                    if (commandException != null)
-                    {
-                        FtpReply reply = new FtpReply(ParseCode(commandException.CompletionCode), commandException.Message);
-                        throw new FtpReplyException(reply, ex);
-                    }
+                    throw;
                 }
-                throw;
+                throw new FtpReplyException(new FtpReply((int)response.StatusCode, response.StatusDescription.Trim()), ex);
             }
-        }
-
-        private static int ParseCode(string code)
-        {
-            int value;
-            return int.TryParse(code, out value) ? value : 0;
         }
     }
 }
