@@ -114,6 +114,8 @@ namespace Revit.Archive
                 txtJD.Text = pdiv.Phase;
                 dtpQDRQ.Text = pdiv.SignDate;
                 txtJSDW.Text = pdiv.ConstructionName;
+                txtZT_SM.Text = pdiv.ZhiTu;
+                txtBL.Text = pdiv.Proportion;
             }
             catch (Exception ee)
             {
@@ -243,7 +245,7 @@ namespace Revit.Archive
             // 
             // dtpSJRQ
             // 
-            this.dtpSJRQ.CustomFormat = "yyyy-MM";
+            this.dtpSJRQ.CustomFormat = "yyyy年MM月";
             this.dtpSJRQ.Format = System.Windows.Forms.DateTimePickerFormat.Custom;
             this.dtpSJRQ.Location = new System.Drawing.Point(91, 130);
             this.dtpSJRQ.Name = "dtpSJRQ";
@@ -252,7 +254,7 @@ namespace Revit.Archive
             // 
             // dtpQDRQ
             // 
-            this.dtpQDRQ.CustomFormat = "yyyy-MM";
+            this.dtpQDRQ.CustomFormat = "yyyy年MM月";
             this.dtpQDRQ.Format = System.Windows.Forms.DateTimePickerFormat.Custom;
             this.dtpQDRQ.Location = new System.Drawing.Point(91, 160);
             this.dtpQDRQ.Name = "dtpQDRQ";

@@ -127,7 +127,30 @@ namespace Revit.Archive.Tests
             Assert.Equal("首层平面图", sheet.get_Parameter("图名").AsString());
             Assert.Equal("李四", sheet.get_Parameter("设计").AsString());
             Assert.Equal("JS-01", sheet.get_Parameter("图号").AsString());
-            Assert.Equal("示例办公楼", new FilteredElementCollector(doc).OfClass(typeof(ProjectInfo)).ToElements()[0].get_Parameter("项目名称").AsString());
+            Element project = new FilteredElementCollector(doc).OfClass(typeof(ProjectInfo)).ToElements()[0];
+            Assert.Equal("示例办公楼", project.get_Parameter("项目名称").AsString());
+
+            // Every box filled, then opened again and 确定 without an edit: every field stays as the dialog wrote it.
+            using (new Ui().On<Form_TitleInfo>(f =>
+            {
+                foreach (TextBox box in f.Controls.OfType<TextBox>())
+                    box.Text = box.Name.Substring(3);
+                Ui.Get<DateTimePicker>(f, "dtpSJRQ").Value = new System.DateTime(2024, 5, 1);
+                Ui.Get<DateTimePicker>(f, "dtpQDRQ").Value = new System.DateTime(2023, 3, 1);
+                Ui.Get<Button>(f, "button_OK").PerformClick();
+            }))
+                Assert.Equal(Result.Succeeded, Revit.Run(new ModifyTitleBlockInfo(), data));
+            string written = Fields(sheet) + Fields(project);
+            Assert.Contains("比例=BL;", written);
+            Assert.Contains("制图=ZT_SM;", written);
+            Assert.Contains("设计日期=2024年05月;", written);
+            Assert.Contains("签订日期=2023年03月;", written);
+            using (Ui ui = new Ui().On<Form_TitleInfo>(f => Ui.Get<Button>(f, "button_OK").PerformClick()))
+            {
+                Assert.Equal(Result.Succeeded, Revit.Run(new ModifyTitleBlockInfo(), data));
+                Assert.Empty(ui.Messages);
+            }
+            Assert.Equal(written, Fields(sheet) + Fields(project));
 
             data = Revit.Open(out doc);
             using (Ui ui = new Ui().On<FormMessage>(f => f.Close()))
@@ -135,6 +158,11 @@ namespace Revit.Archive.Tests
                 Assert.Equal(Result.Failed, Revit.Run(new ModifyTitleBlockInfo(), data));
                 Assert.Empty(ui.Unanswered);
             }
+        }
+
+        static string Fields(Element element)
+        {
+            return string.Concat(element.Parameters.Cast<Parameter>().Select(p => p.Definition.Name + "=" + p.AsString() + ";"));
         }
 
         [Fact]
