@@ -117,7 +117,7 @@ namespace Revit.Archive
                         // The service delete runs before the node is removed. If the call throws,
                         // the tree is left unchanged.
                         ServiceHepler_CAD.MLSService.TitleBlockCategory_Delete((treeView_Block.SelectedNode.Tag as TitleBlockCategory).ID);
-                        treeView_Block.Nodes.Remove(treeView_Block.SelectedNode);
+                        treeView_Block.SelectedNode.Remove();
                     }
                 }
                 else

@@ -114,10 +114,26 @@ namespace Revit.Archive.Tests
                 Ui.Call(form, "MenuItem_FileDel_Click", null, EventArgs.Empty);
                 Assert.Null(Service.TitleBlockFile_GetByID(file.ID));
 
+                // A category below the top of the tree leaves the tree when deleted, so its parent can be deleted next.
+                tree.SelectedNode = node;
+                ui.On<Form_AddCatagery>(f =>
+                {
+                    Ui.Get<TextBox>(f, "textBox_Name").Text = name + "子";
+                    Ui.Get<Button>(f, "button_OK").PerformClick();
+                });
+                Ui.Call(form, "MenuItem_CatageryAdd_Click", null, EventArgs.Empty);
+                TitleBlockCategory child = Service.TitleBlockCategory_GetListAll().Single(c => c.Name == name + "子");
+                Select(form, tree, Node(tree, child.ID));
+                ui.Answers.Enqueue("Yes");
+                Ui.Call(form, "MenuItem_CatageryDel_Click", null, EventArgs.Empty);
+                Assert.Empty(tree.Nodes.Find(child.ID.ToString(), true));
+                Assert.Empty(node.Nodes);
+
                 Select(form, tree, node);
                 ui.Answers.Enqueue("Yes");
                 Ui.Call(form, "MenuItem_CatageryDel_Click", null, EventArgs.Empty);
                 Assert.DoesNotContain(Service.TitleBlockCategory_GetListAll(), c => c.ID == added.ID);
+                Assert.Empty(tree.Nodes.Find(added.ID.ToString(), true));
             }
         }
 
