@@ -42,6 +42,11 @@ namespace Revit.Archive
 		/// turned into a progress-bar increment.
 		/// </summary>
 		private long _totalTransferredBytes = 0;
+
+		/// <summary>
+		/// Bytes per step of the progress bar, so that a total over Int32.MaxValue still fits.
+		/// </summary>
+		private long _bytesPerStep = 1;
         #endregion
 
 		public DownloadFileForm(FtpServerInfo serverInfo, List<SameDestinationFtpTransferFileItemCollection> fileItemCollection)
@@ -104,6 +109,8 @@ namespace Revit.Archive
 					{
 						this.SetLabelText(""); 
 						this.SetLabelText("正在下载文件: " + fileItem.DisplayFileName);
+						// The service counts each file's bytes from zero.
+						this._totalTransferredBytes = 0;
 						_ftpService.ReceiveFile(fileItem.RemoteFileName, fileItem.LocalFileName);
 					}
 
@@ -115,14 +122,18 @@ namespace Revit.Archive
 					}
 				}
 
-                DialogResult = DialogResult.OK;
+                this.SetDialogResult(DialogResult.OK);
 			}
 			catch (FtpReplyException err)
 			{
 				// FTP error replies get a message chosen by reply code. Other failures are logged
 				// and show the raw exception text.
 				ConvertException(err.Reply.ReplyCode);
-				this.DialogResult = DialogResult.Cancel;
+				this.SetDialogResult(DialogResult.Cancel);
+			}
+			catch (ThreadAbortException)
+			{
+				// 取消 or the window's close button aborted the thread; AbortDownload set the result.
 			}
 			catch (Exception err)
 			{
@@ -132,7 +143,7 @@ namespace Revit.Archive
                 }
 
                 MessageBox.Show(err.Message, "错误", MessageBoxButtons.OK, MessageBoxIcon.Error);
-				this.DialogResult = DialogResult.Cancel;
+				this.SetDialogResult(DialogResult.Cancel);
 			}
 			finally
 			{
@@ -156,13 +167,13 @@ namespace Revit.Archive
 		}
 
 		/// <summary>
-		/// Raised on the worker thread, so the bar is updated through Invoke. A count lower than
-		/// the last one (900, then 100) adds nothing and resets the baseline to 100.
+		/// Raised on the worker thread, so the bar is updated through Invoke. The baseline is reset
+		/// to zero before each file, whose count starts again.
 		/// </summary>
 		private void Summary_FileTransferStatus(object sender, FileTransferStatusEventArgs e)
 		{
 			// Summary
-			long increment = e.BytesTransferred - this._totalTransferredBytes;
+			long increment = e.BytesTransferred / this._bytesPerStep - this._totalTransferredBytes / this._bytesPerStep;
 			if (increment >= 0)
 			{
 				this.ProgressBar_Download.Invoke(new IncrementProgress(this.ProgressBar_Download.Increment), Convert.ToInt32(increment));
@@ -172,8 +183,8 @@ namespace Revit.Archive
 		}
 
 		/// <summary>
-		/// Maximum is the sum of LocalFileItemsLength over all collections. A total above
-		/// Int32.MaxValue makes Convert.ToInt32 throw.
+		/// Maximum is the sum of LocalFileItemsLength over all collections, in steps of
+		/// _bytesPerStep bytes: one byte while the total fits in an Int32.
 		/// </summary>
 		private void SetProgressBar(List<SameDestinationFtpTransferFileItemCollection> fileItemCollection)
 		{
@@ -185,7 +196,8 @@ namespace Revit.Archive
 			}
 
 			this.ProgressBar_Download.Minimum = 0;
-			this.ProgressBar_Download.Maximum = Convert.ToInt32(totalLength);
+			this._bytesPerStep = totalLength / Int32.MaxValue + 1;
+			this.ProgressBar_Download.Maximum = Convert.ToInt32(totalLength / this._bytesPerStep);
 		}
 
 		/// <summary>
@@ -225,6 +237,29 @@ namespace Revit.Archive
 			this.AbortDownload();
 		}
 
+		/// <summary>
+		/// The window's close button stops a download still running, as 取消 does.
+		/// </summary>
+		private void DownloadFileForm_FormClosing(object sender, FormClosingEventArgs e)
+		{
+			if (this.DialogResult != DialogResult.OK && this._newThread != null && this._newThread.IsAlive)
+			{
+				this.AbortDownload();
+			}
+		}
+
+		private void SetDialogResult(DialogResult result)
+		{
+			if (this.InvokeRequired)
+			{
+				this.Invoke(new SafeCallBackSetDialogResult(SetDialogResult), new object[] { result });
+			}
+			else
+			{
+				this.DialogResult = result;
+			}
+		}
+
 		private void SetLabelText(string text)
 		{
 			if (this.InvokeRequired)
@@ -252,9 +287,9 @@ namespace Revit.Archive
 			else
 			{
 				int code = replyCode;
-				// 421, 425, 426 and 450 share the server-unavailable message, 530 means login
-				// failed, and 550 and 553 both report a missing file. Any other code gets the
-				// generic message.
+				// 421, 425, 426 and 450 share the server-unavailable message, 452 means the server
+				// is out of space, 530 means login failed, and 550 and 553 both report a missing
+				// file. Any other code gets the generic message.
 				switch (code)
 				{
 					case 421:
@@ -263,7 +298,7 @@ namespace Revit.Archive
 					case 450:
 						MessageBox.Show((IWin32Window)this, "数据存储服务器不能使用，请检查网络或者联系系统管理员", "错误", MessageBoxButtons.OK, MessageBoxIcon.Error);
 						break;
-					case 451:
+					case 452:
 						MessageBox.Show((IWin32Window)this, "数据存储服务器磁盘空间不足，请联系系统管理员", "错误", MessageBoxButtons.OK, MessageBoxIcon.Error);
 						break;
 					case 530:
@@ -361,6 +396,7 @@ namespace Revit.Archive
             this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedToolWindow;
             this.Name = "XtraDownloadFileForm";
             this.Text = "正在下载文件. . . . .";
+            this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.DownloadFileForm_FormClosing);
             ((System.ComponentModel.ISupportInitialize)(this.PictureBox_DownloadFile)).EndInit();
             this.ResumeLayout(false);
 

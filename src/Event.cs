@@ -18,4 +18,9 @@ namespace Revit.Archive
     /// Sets a label's text from a worker thread through Control.Invoke.
     /// </summary>
     public delegate void SafeCallBackSetLabelText(string text);
+
+    /// <summary>
+    /// Sets a dialog's DialogResult from a worker thread through Control.Invoke.
+    /// </summary>
+    public delegate void SafeCallBackSetDialogResult(System.Windows.Forms.DialogResult result);
 }

@@ -546,8 +546,7 @@ namespace Revit.Archive
             String temp = "";
 
             // Numbers without "/" come back unchanged. With a slash every piece gets a trailing
-            // "-", so "A/12" becomes "A-12-" and the callers then add another "-", giving file
-            // names such as "A-12--Title-Barcode.plt".
+            // "-" and the last one is dropped, so "A/12" becomes "A-12".
             if (drawNum.Contains('/'))
             {
                 foreach (string s in drawNum.Split('/'))
@@ -555,7 +554,7 @@ namespace Revit.Archive
                     temp += s + "-";
                 }
 
-                return temp;
+                return temp.Substring(0, temp.Length - 1);
             }
             else return drawNum;
         }

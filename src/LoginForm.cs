@@ -319,7 +319,7 @@ namespace Revit.Archive
                     return false;
                 }
                 UserName = MTB_Name.Text;
-                node.InnerText = UserName;
+                node.InnerText = CheckBox_IsSaveUserName.Checked ? UserName : "";
                 ////-------密码
                 xpath = "configuration/applicationSettings/WCF.AutoUpdateApplication.Properties.Settings/setting[@name='Password']/value";
                 node = xmlDoc.SelectSingleNode(xpath);
@@ -328,7 +328,7 @@ namespace Revit.Archive
                     return false;
                 }
                 if (Password != MTB_Password.Text) Password = StringUtil.EncryptByMD5(MTB_Password.Text);
-                node.InnerText = Password;
+                node.InnerText = CheckBox_IsSaveUserName.Checked ? Password : "";
                 xmlDoc.Save(configPath);
                 return true;
             }

@@ -26,9 +26,9 @@ namespace Revit.Archive
         {
             this._PlottingDraw = parent;
             this.ID = parent.ID;
-            // The parent's BarCode is copied into the inherited BarCode, not into BarCodeString,
-            // so BarCodeString stays null here until set elsewhere.
+            // The parent's BarCode goes into BarCodeString as well, which GeneratePlottingDraw reads.
             this.BarCode = parent.BarCode;
+            this.BarCodeString = parent.BarCode;
             this.CreationDate = parent.CreationDate;
             this.DesignDate = parent.DesignDate;
             this.DesignSpeciality = parent.DesignSpeciality;
@@ -53,6 +53,7 @@ namespace Revit.Archive
             this.XMZG = parent.XMZG;
             this.ZhiTu = parent.ZhiTu;
             this.ZYFZR = parent.ZYFZR;
+            this.PageNum = parent.PageNum;
             // Orientation is not carried over from the parent; it is always reset to horizontal.
             this.IsHorizontal = true;
         }
@@ -68,8 +69,7 @@ namespace Revit.Archive
             // constructor, so edits made here never reach that earlier object.
             _PlottingDraw = new PlottingDraw();
             _PlottingDraw.ID = this.ID;
-            // The barcode is taken from BarCodeString rather than the inherited BarCode, so a
-            // value set only on BarCode is lost in the generated drawing.
+            // The barcode is taken from BarCodeString rather than the inherited BarCode.
             _PlottingDraw.BarCode = this.BarCodeString;
             _PlottingDraw.CreationDate = this.CreationDate;
             _PlottingDraw.DesignDate = this.DesignDate;
@@ -95,8 +95,6 @@ namespace Revit.Archive
             _PlottingDraw.XMZG = this.XMZG;
             _PlottingDraw.ZhiTu = this.ZhiTu;
             _PlottingDraw.ZYFZR = this.ZYFZR;
-            // PageNum is copied here but not in the copying constructor, so a round trip through
-            // that constructor does not carry the page number.
             _PlottingDraw.PageNum= this.PageNum;
         }
         private PlottingDraw _PlottingDraw;

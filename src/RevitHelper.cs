@@ -276,6 +276,9 @@ namespace Revit.Archive
             if (null != TKFamilyInstance)
             {
                 PlottingDrawInfoView pdiv = GeneratePlottingDrawInfoViewFromTKFamilyInstance(doc, currentProcessView, TKFamilyInstance);
+                // A title block that is not recognised has been reported; its sheet is left alone.
+                if (null == pdiv)
+                    return false;
                 // A sheet whose gap strip already holds elements is skipped.
                 if (!IsHavedBarCode(doc, currentProcessView, pdiv))
                 {
@@ -623,8 +626,8 @@ namespace Revit.Archive
                 "101001000",
                 "011001000",
                 "000111000",
-                "100101000",
-                "010101000",
+                "000000111",
+                "000001110",
                 "001101000"
             };
 
@@ -860,9 +863,14 @@ namespace Revit.Archive
                     pdList.Add(pdiv.PlottingDraw);
                 }
 
-                // Waits briefly after submitting the prints so the PDF files can appear before the
-                // upload reads them.
-                Thread.Sleep(1000);
+                // The printer writes each PDF after SubmitPrint returns, so the upload waits until
+                // every file can be opened alone, that is, is written whole (two minutes at most).
+                DateTime printDeadline = DateTime.Now.AddMinutes(2);
+                foreach (PlottingDrawInfoView pdiv in pdivList)
+                {
+                    while (!IsPdfWritten(BaseHelper.RevitAchiveFileSavedPath + pdiv.BarCodeString + ".pdf") && DateTime.Now < printDeadline)
+                        Thread.Sleep(200);
+                }
 
                 // The upload needs a non-empty list. With no archived sheets, the method returns
                 // false before any message or deletion.
@@ -891,6 +899,19 @@ namespace Revit.Archive
             catch (Exception ex)
             {
                 BaseHelper.ShowMessage("图纸归档打印过程中出错！", ex);
+                return false;
+            }
+        }
+
+        private static bool IsPdfWritten(string path)
+        {
+            try
+            {
+                using (new FileStream(path, FileMode.Open, FileAccess.Read, FileShare.None))
+                    return true;
+            }
+            catch (IOException)
+            {
                 return false;
             }
         }

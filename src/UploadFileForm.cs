@@ -47,6 +47,10 @@ namespace Revit.Archive
         /// 总共传输的字节数
         /// </summary>
         private Int64 _totalTransferredBytes = 0;
+        /// <summary>
+        /// 进度条每格的字节数
+        /// </summary>
+        private Int64 _bytesPerStep = 1;
 
         private delegate void SafeCallBackConvertException(int replyCode);
 
@@ -129,6 +133,7 @@ namespace Revit.Archive
             this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedToolWindow;
             this.Name = "XtraUploadFileForm";
             this.Text = "正在上传文件. . . . .";
+            this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.UploadFileForm_FormClosing);
             ((System.ComponentModel.ISupportInitialize)(this.PictureBox_UploadFile)).EndInit();
             this.ResumeLayout(false);
         }
@@ -189,6 +194,8 @@ namespace Revit.Archive
                         // The blank text is set first so the label is redrawn before the new name
                         // appears.
                         SetLabelText("正在上传文件: " + fileItem.DisplayFileName);
+                        // The service counts each file's bytes from zero.
+                        _totalTransferredBytes = 0;
                         _ftpService.SendFile(fileItem.LocalFileName, fileItem.RemoteFileName);
                     }
 
@@ -202,16 +209,19 @@ namespace Revit.Archive
                     }
                 }
 
-                // This is set from the worker thread, not through Invoke like the label and
-                // progress updates.
-                this.DialogResult = DialogResult.OK;
+                // Set through Invoke like the label and progress updates, so the modal loop sees it.
+                SetDialogResult(DialogResult.OK);
             }
             catch (FtpReplyException ex)
             {
                 // Reply codes become user messages. ConvertException marshals itself onto the UI
                 // thread.
                 ConvertException(ex.Reply.ReplyCode);
-                this.DialogResult = DialogResult.Cancel;
+                SetDialogResult(DialogResult.Cancel);
+            }
+            catch (ThreadAbortException)
+            {
+                // 取消 or the window's close button aborted the thread; AbortUpload set the result.
             }
             catch (Exception ex)
             {
@@ -221,7 +231,7 @@ namespace Revit.Archive
                 }
                 // Other failures show the raw exception text after it is logged.
                 System.Windows.Forms.MessageBox.Show(ex.Message, "错误", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Error);
-                this.DialogResult = DialogResult.Cancel;
+                SetDialogResult(DialogResult.Cancel);
             }
             finally
             {
@@ -249,8 +259,9 @@ namespace Revit.Archive
         /// <param name="e">The <see cref="WCF.FileTransfer.Ftp.FileTransferStatusEventArgs"/> instance containing the event data.</param>
         private void Summary_FileTransferStatus(Object sender, FileTransferStatusEventArgs e)
         {
-            // Example: successive events of 1000 and 4000 bytes add 1000, then 3000.
-            Int64 diffBytes = e.BytesTransferred - _totalTransferredBytes;
+            // Example: successive events of 1000 and 4000 bytes add 1000, then 3000 (in steps of
+            // _bytesPerStep bytes).
+            Int64 diffBytes = e.BytesTransferred / _bytesPerStep - _totalTransferredBytes / _bytesPerStep;
             if (diffBytes >= 0)
             {
                 // Increment runs on the UI thread via Invoke. A negative diff means the counter
@@ -270,15 +281,27 @@ namespace Revit.Archive
                 totalBytes += item.LocalFileItemsLength;
             }
             this.ProgressBar_Upload.Minimum = 0;
-            // The bar counts bytes. Convert.ToInt32 throws OverflowException when the total passes
-            // Int32.MaxValue (about 2 GB), and this happens in the constructor.
-            this.ProgressBar_Upload.Maximum = Convert.ToInt32(totalBytes);
+            // The bar counts steps of _bytesPerStep bytes: one byte while the total fits in an
+            // Int32 (about 2 GB), more for larger totals, so Maximum always fits.
+            _bytesPerStep = totalBytes / Int32.MaxValue + 1;
+            this.ProgressBar_Upload.Maximum = Convert.ToInt32(totalBytes / _bytesPerStep);
         }
 
         private void Button_Cancel_Click(object sender, EventArgs e)
         {
             //放弃
             AbortUpload();
+        }
+
+        /// <summary>
+        /// The window's close button stops an upload still running, as 取消 does.
+        /// </summary>
+        private void UploadFileForm_FormClosing(object sender, FormClosingEventArgs e)
+        {
+            if (this.DialogResult != DialogResult.OK && _newThread != null && _newThread.IsAlive)
+            {
+                AbortUpload();
+            }
         }
 
         /// <summary>
@@ -335,6 +358,18 @@ namespace Revit.Archive
             }
         }
 
+        private void SetDialogResult(DialogResult result)
+        {
+            if (this.InvokeRequired)
+            {
+                this.Invoke(new SafeCallBackSetDialogResult(SetDialogResult), new object[] { result });
+            }
+            else
+            {
+                this.DialogResult = result;
+            }
+        }
+
         /// <summary>
         /// 将连接异常转换为用户提示信息
         /// </summary>
@@ -362,8 +397,8 @@ namespace Revit.Archive
                     case 530:
                         System.Windows.Forms.MessageBox.Show(this, "无法登录数据存储服务器，请检查网络或者联系系统管理员", "错误", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Error);
                         break;
-                    // Local processing error, shown as a disk-space message.
-                    case 451:
+                    // Insufficient storage space.
+                    case 452:
                         System.Windows.Forms.MessageBox.Show(this, "数据存储服务器磁盘空间不足，请联系系统管理员", "错误", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Error);
                         break;
                     // File unavailable or file name not allowed.

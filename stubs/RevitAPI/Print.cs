@@ -1,6 +1,7 @@
 // Stands in for Revit's printing (Autodesk.Revit.DB: PrintManager, PrintSetup, IPrintSetting, PrintSetting,
 // InSessionPrintSetting, PrintParameters, PaperSize, PaperSizeSet and their enums). The "printer" writes a one-page
 // PDF itself: the page has the chosen paper's size and orientation and names the sheet; the drawing is not rendered.
+// As a spooled print, the file is written after SubmitPrint returns (PrintDelay later).
 namespace Autodesk.Revit.DB
 {
     using System;
@@ -344,7 +345,8 @@ namespace Autodesk.Revit.DB
 
         /// <summary>
         /// With PrintToFile, writes PrintToFileName: a one-page PDF whose page is the current setting's paper
-        /// (A4 when none), landscape or portrait, with a line naming the sheet.
+        /// (A4 when none), landscape or portrait, with a line naming the sheet. The printer writes it on its own
+        /// thread, PrintDelay after the call returns.
         /// </summary>
         public bool SubmitPrint(View view)
         {
@@ -365,9 +367,17 @@ namespace Autodesk.Revit.DB
             string folder = Path.GetDirectoryName(path);
             if (!string.IsNullOrEmpty(folder))
                 Directory.CreateDirectory(folder);
-            File.WriteAllBytes(path, OnePagePdf(landscape ? longSide : shortSide, landscape ? shortSide : longSide, title));
+            byte[] pdf = OnePagePdf(landscape ? longSide : shortSide, landscape ? shortSide : longSide, title);
+            new System.Threading.Thread(() =>
+            {
+                System.Threading.Thread.Sleep(PrintDelay);
+                File.WriteAllBytes(path, pdf);
+            }).Start();
             return true;
         }
+
+        /// <summary>How long the printer takes to write a PDF, in milliseconds.</summary>
+        private const int PrintDelay = 2000;
 
         /// <summary>
         /// A minimal PDF: one page of the size given (points) with one line of text in Helvetica.

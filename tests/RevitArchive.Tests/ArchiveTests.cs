@@ -138,11 +138,49 @@ namespace Revit.Archive.Tests
                     Assert.Equal(Result.Cancelled, Revit.Run(new CreateArchiveFile(), data));
                 Assert.Equal("test CC03E747A6AFBBCBF8BE7668ACFEBEE5", shown);
                 Assert.Null(Code(doc, "A-01"));
+
+                // 保存用户信息 unchecked: the name and password leave the settings file.
+                using (Ui ui = new Ui().On<LoginForm>(f =>
+                {
+                    Ui.Get<CheckBox>(f, "CheckBox_IsSaveUserName").Checked = false;
+                    Ui.Get<Button>(f, "MB_Login").PerformClick();
+                }))
+                    Assert.Equal(Result.Succeeded, Revit.Run(new CreateArchiveFile(), data));
+                Assert.DoesNotContain("CC03E747A6AFBBCBF8BE7668ACFEBEE5", File.ReadAllText(config));
+                Assert.DoesNotContain("<value>test</value>", File.ReadAllText(config));
             }
             finally
             {
                 File.WriteAllText(config, settings);
                 BaseHelper.CurrentUser = null;
+            }
+        }
+
+        [Fact]
+        public void AnUploadOver2GBStopsWhenItsWindowIsClosed()
+        {
+            string code = "BIG" + Guid.NewGuid().ToString("N").Substring(0, 10).ToUpper(), folder = Path.GetTempPath();
+            using (FileStream stream = File.Create(folder + code + ".pdf"))
+                stream.SetLength(3L << 30);
+            System.Threading.Thread worker = null;
+            try
+            {
+                using (Ui ui = new Ui().On<UploadFileForm>(f =>
+                {
+                    Ui.WaitFor(() => Ui.Get<ProgressBar>(f, "ProgressBar_Upload").Value > 0);
+                    worker = Ui.Get<System.Threading.Thread>(f, "_newThread");
+                    f.Close();
+                }))
+                {
+                    Assert.False(new FTPHepler(FTPType.RevitArchiveSite).UpLoadPdfFile(folder, new List<PlottingDraw> { new PlottingDraw { BarCode = code } }));
+                    Assert.True(worker.Join(10000));
+                    Assert.Empty(ui.Messages);
+                }
+            }
+            finally
+            {
+                File.Delete(folder + code + ".pdf");
+                File.Delete(Path.Combine(Data, "ftp", "Pdf", code + ".pdf"));
             }
         }
 
@@ -185,6 +223,15 @@ namespace Revit.Archive.Tests
                 Assert.Equal(Result.Failed, Revit.Run(new CreateCurViewSheetBarCode(), data));
                 Assert.Equal(new[] { "请确认线型中包含名为“条码细线”的线型！" }, ui.Messages);
             }
+
+            data = Revit.Open(out doc, "sheets.rvt.xml");
+            RevitHelper.GetTKFamilyInstanceOnView(doc, doc.ActiveView).get_Parameter("GapLength").Set(20 / Revit.Balance);
+            using (Ui ui = new Ui())
+            {
+                Assert.Equal(Result.Succeeded, Revit.Run(new CreateCurViewSheetBarCode(), data));
+                Assert.Equal(new[] { "使用了不符合示例单位标准的图签！" }, ui.Messages);
+            }
+            Assert.Empty(Revit.OnView<DetailLine>(doc, doc.ActiveView));
         }
 
         /// <summary>Offsets of the bars from the code's start, in bar widths, and which of them are thick.</summary>

@@ -27,7 +27,7 @@ namespace Revit.Archive.Tests
         public void ChangeDrawNumReplacesEverySlash()
         {
             FTPHepler helper = (FTPHepler)FormatterServices.GetUninitializedObject(typeof(FTPHepler));
-            Assert.Equal("A-12-", helper.ChangeDrawNum("A/12"));
+            Assert.Equal("A-12", helper.ChangeDrawNum("A/12"));
             Assert.Equal("A12", helper.ChangeDrawNum("A12"));
         }
 
