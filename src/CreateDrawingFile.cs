@@ -33,6 +33,7 @@ namespace Revit.Archive
             {
                 RevitHelper.InsertTQ(doc, form.FullFileName);
             }
+            form.Dispose();
             return Result.Succeeded;
         }
     }

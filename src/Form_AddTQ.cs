@@ -225,10 +225,8 @@ namespace Revit.Archive
             {
                 int fileID = m_DrawBlockFile.ID;
                 string fileName = m_DrawBlockFile.Name;
-                // The result starts as the bare name. It becomes a full path only once the server
-                // returns the record. If the record is null, or a later step throws, the caller
-                // gets the bare name back.
-                fullFileName = fileName;
+                // The result stays empty until the file is on disk. If the record is null, or a
+                // later step throws, the caller gets the empty name and keeps the dialog open.
 
                 //图签文件存放的文件夹
                 string dirStr = Path.Combine(BaseHelper.GetAssemblyPath(), "示例单位标准图签");
@@ -498,21 +496,21 @@ namespace Revit.Archive
                 switch (size)
                 {
                     case "A0":
-                        // The vertical frame length uses the short side of the sheet. For example,
-                        // A0 vertical with an extension of 1 gives 841 × 2 = 1682, which passes.
-                        length = 841* (1 + multi);
+                        // The vertical frame is lengthened on its long side too. For example, A0
+                        // vertical with an extension of 0.5 gives 1189 × 1.5 = 1783.5, which passes.
+                        length = 1189* (1 + multi);
                         break;
                     case "A1":
-                        length = 594* (1 + multi);
+                        length = 841* (1 + multi);
                         break;
                     case "A2":
-                        length = 420 * (1 + multi);
+                        length = 594 * (1 + multi);
                         break;
                     case "A3":
-                        length = 297 * (1 + multi);
+                        length = 420 * (1 + multi);
                         break;
                     case "A4":
-                        length = 210 * (1 + multi);
+                        length = 297 * (1 + multi);
                         break;
                     default:
                         break;

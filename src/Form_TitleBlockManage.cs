@@ -58,6 +58,7 @@ namespace Revit.Archive
                 dlg.InitAddUI(treeNode.Tag as TitleBlockCategory);
                 dlg.OnAdded += DrawBlockCategory_OnAdded;
                 dlg.ShowDialog();
+                dlg.Dispose();
 
             }
             catch (Exception ex)
@@ -85,6 +86,7 @@ namespace Revit.Archive
                 dlg.InitUpdateUI(treeNode.Parent.Tag as TitleBlockCategory, treeNode.Tag as TitleBlockCategory);
                 dlg.OnUpdated += DrawBlockCategory_OnUpdated;
                 dlg.ShowDialog();
+                dlg.Dispose();
 
             }
             catch (Exception ex)
@@ -104,8 +106,10 @@ namespace Revit.Archive
                 // the else branch.
                 if (treeView_Block.SelectedNode.Nodes.Count == 0)
                 {
-                    // Uses the file list last loaded for the selected category. If that list has
-                    // any file, the delete is refused.
+                    // The selected category's files are loaded first, since the selection may have
+                    // changed without a node click. If that list has any file, the delete is refused.
+                    GetDataList();
+                    RefreshDataList();
                     if (_TitleBlockFile_UserViewList != null && _TitleBlockFile_UserViewList.Count > 0)
                     {
                         BaseHelper.ShowWarning("当前节点有关联的图签数据，不能删除当前节点。");
@@ -144,6 +148,7 @@ namespace Revit.Archive
                 dlg.InitAddUI(treeNode.Tag as TitleBlockCategory);
                 dlg.OnAdded += DrawBlockFile_OnAdded;
                 dlg.ShowDialog();
+                dlg.Dispose();
             }
             catch (Exception ex)
             {
@@ -165,6 +170,7 @@ namespace Revit.Archive
                 dlg.InitUpdateUI(dr.DataBoundItem as TitleBlockFile_UserView);
                 dlg.OnUpdated += DrawBlockFile_OnUpdated;
                 dlg.ShowDialog();
+                dlg.Dispose();
             }
             catch (Exception ex)
             {
@@ -385,7 +391,7 @@ namespace Revit.Archive
                     TreeNode[] tNode = treeView_Block.Nodes.Find(dbc.ParentID.ToString(), true);
                     // If the parent did not change, the rename above is all that is needed and the
                     // node stays where it is.
-                    if (tNode[0] == t[0].Parent)
+                    if (tNode.Length == 1 && tNode[0] == t[0].Parent)
                         return;
                     if (tNode != null && tNode.Length == 1)
                     {
@@ -555,8 +561,8 @@ namespace Revit.Archive
                 System.Drawing.Point point = treeView_Block.PointToClient(new Point(e.X, e.Y));
                 TreeNode tn = treeView_Block.GetNodeAt(point);
                 // A category cannot be dropped onto itself or into one of its own descendants; its
-                // full path is a prefix of theirs.
-                if (tn.FullPath.Contains(currentNode.FullPath))
+                // full path and a separator are a prefix of theirs.
+                if ((tn.FullPath + treeView_Block.PathSeparator).StartsWith(currentNode.FullPath + treeView_Block.PathSeparator))
                     return;
                 // Dropping onto the current parent would change nothing, so it is ignored.
                 if (currentNode.Parent == tn)
@@ -712,9 +718,8 @@ namespace Revit.Archive
             {
                 // FileInfo.Create truncates an existing file. A file held open by another program
                 // makes this throw, and that case is what the message in the catch describes.
-                FileStream fs = fInfo.Create();
-                fs.Write(dbf.DBFile.ToArray(), 0, dbf.DBFile.Length);
-                fs.Close();
+                using (FileStream fs = fInfo.Create())
+                    fs.Write(dbf.DBFile.ToArray(), 0, dbf.DBFile.Length);
                 MessageBox.Show("已下载成功。", "提示", MessageBoxButtons.OK, MessageBoxIcon.Information);
             }
             catch (Exception ex)

@@ -116,6 +116,8 @@ namespace Revit.Archive
                 txtJSDW.Text = pdiv.ConstructionName;
                 txtZT_SM.Text = pdiv.ZhiTu;
                 txtBL.Text = pdiv.Proportion;
+                // Filling the boxes raised their TextChanged; only the user's edits count.
+                isUpdateProjectPar = false;
             }
             catch (Exception ee)
             {

@@ -21,7 +21,7 @@ namespace Revit.Archive
 
         /// <summary>
         /// Null items and null property values return before direction is applied, so they sort
-        /// first even when descending. Non-comparable values fall back to string order. Any
+        /// first even when descending; two nulls compare equal. Non-comparable values fall back to string order. Any
         /// exception, such as a missing property or a CompareTo type mismatch, makes the pair
         /// compare equal.
         /// </summary>
@@ -31,7 +31,7 @@ namespace Revit.Archive
             {
                 if (x == null)
                 {
-                    return -1;
+                    return y == null ? 0 : -1;
                 }
 
                 if (y == null)
@@ -44,7 +44,7 @@ namespace Revit.Archive
 
                 if (valueX == null || valueX is Nullable)
                 {
-                    return -1;
+                    return (valueY == null || valueY is Nullable) ? 0 : -1;
                 }
 
                 if (valueY == null || valueY is Nullable)

@@ -1441,7 +1441,7 @@ namespace Revit.Archive
             foreach (var v in fss)
             {
                 famSymbol = v as FamilySymbol;
-                if (null != famSymbol && famSymbol.Name == System.IO.Path.GetFileNameWithoutExtension(FullFileName))
+                if (null != famSymbol && famSymbol.Family.Name == System.IO.Path.GetFileNameWithoutExtension(FullFileName))
                     break;
             }
             Transaction trans2 = new Transaction(doc, "创建viewSheet");
@@ -1506,6 +1506,7 @@ namespace Revit.Archive
 
                 if (!UpdateInstanceTQParameters(curFamily, IsHoriziontal, TKType, Muliple))
                 {
+                    trans.RollBack();
                     return false;
                 }
 
@@ -1575,7 +1576,8 @@ namespace Revit.Archive
                 else
                 {
                     // For vertical sheets the 25 binding gap moves to GapWidth. That is how the
-                    // reader tells orientation from the gaps.
+                    // reader tells orientation from the gaps. The lengthening goes on the long
+                    // side, now Width, as the reader expects.
                     param.Set(0);
                     param5.Set(10 / _BalanceParameter); ;
                     param4.Set(25 / _BalanceParameter);
@@ -1583,30 +1585,30 @@ namespace Revit.Archive
                     switch (TKType)
                     {
                         case "A0":
-                            param2.Set(841 / _BalanceParameter * (1 + Muliple));
-                            param3.Set(1189 / _BalanceParameter);
+                            param2.Set(841 / _BalanceParameter);
+                            param3.Set(1189 / _BalanceParameter * (1 + Muliple));
 
                             break;
                         case "A1":
-                            param2.Set(594 / _BalanceParameter * (1 + Muliple));
-                            param3.Set(841 / _BalanceParameter);
+                            param2.Set(594 / _BalanceParameter);
+                            param3.Set(841 / _BalanceParameter * (1 + Muliple));
 
                             break;
                         case "A2":
-                            param2.Set(420 / _BalanceParameter * (1 + Muliple));
-                            param3.Set(594 / _BalanceParameter);
+                            param2.Set(420 / _BalanceParameter);
+                            param3.Set(594 / _BalanceParameter * (1 + Muliple));
                             break;
                         case "A3":
                             param6.Set(5 / _BalanceParameter);
                             param5.Set(5 / _BalanceParameter);
-                            param2.Set(297 / _BalanceParameter * (1 + Muliple));
-                            param3.Set(420 / _BalanceParameter);
+                            param2.Set(297 / _BalanceParameter);
+                            param3.Set(420 / _BalanceParameter * (1 + Muliple));
                             break;
                         case "A4":
                             param5.Set(5 / _BalanceParameter);
                             param6.Set(5 / _BalanceParameter);
-                            param2.Set(210 / _BalanceParameter * (1 + Muliple));
-                            param3.Set(297 / _BalanceParameter);
+                            param2.Set(210 / _BalanceParameter);
+                            param3.Set(297 / _BalanceParameter * (1 + Muliple));
                             break;
                         default: break;
                     }
@@ -1642,12 +1644,13 @@ namespace Revit.Archive
 
                 FilteredElementCollector collector = new FilteredElementCollector(doc);
                 ICollection<Element> fss = collector.OfClass(typeof(FamilySymbol)).ToElements();
-                // The symbol is matched by the file name without its extension. If nothing
-                // matches, famSymbol holds the last symbol visited.
+                // The symbol is matched by its family's name, which is the file name without its
+                // extension; the type name may differ. If nothing matches, famSymbol holds the
+                // last symbol visited.
                 foreach (var v in fss)
                 {
                     famSymbol = v as FamilySymbol;
-                    if (null != famSymbol && famSymbol.Name == familyName)
+                    if (null != famSymbol && famSymbol.Family.Name == familyName)
                         break;
                 }
                 if (null == famSymbol)
@@ -1752,12 +1755,12 @@ namespace Revit.Archive
                     pdiv.TKType = "A2";
                     muti = bigLen / 594 - 1;
                 }
-                else if (smallLen == 297)
+                else if (smallLen == 297 || smallLen == 210)
                 {
-                    if (bigLen == 210)
+                    if (smallLen == 210)
                     {
                         pdiv.TKType = "A4";
-                        muti = bigLen / 210 - 1;
+                        muti = bigLen / 297 - 1;
                     }
                     else
                     {

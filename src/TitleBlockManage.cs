@@ -19,6 +19,7 @@ namespace Revit.Archive
         {
             Form_TitleBlockManage form = new Form_TitleBlockManage();
             form.ShowDialog();
+            form.Dispose();
             return Result.Succeeded;
         }
     }

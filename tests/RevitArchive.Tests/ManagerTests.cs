@@ -151,7 +151,8 @@ namespace Revit.Archive.Tests
                 Select(form, tree, Node(tree, 1));
                 Ui.Call(form, "MenuItem_CatageryMod_Click", null, EventArgs.Empty);
                 Ui.Call(form, "MenuItem_CatageryDel_Click", null, EventArgs.Empty);
-                Select(form, tree, Node(tree, 2));
+                // Selected without a node click (keyboard): the refusal still sees this category's files.
+                tree.SelectedNode = Node(tree, 2);
                 Ui.Call(form, "MenuItem_CatageryDel_Click", null, EventArgs.Empty);
                 Assert.Equal(new[] { "是根节点，不允许修改！", "当前节点有子节点，不能删除当前节点。", "当前节点有关联的图签数据，不能删除当前节点。" }, ui.Messages);
                 Assert.Contains(Service.TitleBlockCategory_GetListAll(), c => c.ID == 2);

@@ -58,6 +58,7 @@ namespace Revit.Archive.Tests
             Assert.Equal(-1, down.Compare(null, a));
             Assert.Equal(-1, down.Compare(none, a));
             Assert.Equal(1, down.Compare(a, none));
+            Assert.Equal(0, up.Compare(none, new Row()));
         }
     }
 }

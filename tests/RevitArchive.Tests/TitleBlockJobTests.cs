@@ -33,7 +33,7 @@ namespace Revit.Archive.Tests
         [Fact]
         public void TitleBlockDialogEnablesSizesByOrientationCountsEighthsAndRefusesFramesOver2230()
         {
-            bool a3Vertical = true, a3Horizontal = false, stayed = false;
+            bool a3Vertical = true, a3Horizontal = false, stayed = false, stayedWhenGone = false;
             object[] parameters = null;
             using (Ui ui = new Ui().On<Form_AddTQ>(f =>
             {
@@ -46,6 +46,12 @@ namespace Revit.Archive.Tests
                 Ui.Get<ComboBox>(f, "comboMultiple1").SelectedIndex = 2;
                 Ui.Get<ComboBox>(f, "comboMultiple2").SelectedIndex = 3;
                 parameters = f.GetParameters();
+                // A file deleted at the service after the list was shown: the dialog stays open.
+                TitleBlockFile gone = ServiceHepler_CAD.MLSService.TitleBlockFile_Insert(new TitleBlockFile { ParentID = 2, Name = "已删除横向图签", CreateUserID = 1 });
+                Ui.Call(f, "treeView_Block_NodeMouseClick", null, null);
+                ServiceHepler_CAD.MLSService.TitleBlockFile_Delete(gone.ID);
+                Choose(f, "已删除横向图签", true, "rbA0", 0, 0);
+                stayedWhenGone = f.Visible && f.DialogResult == DialogResult.None;
                 Choose(f, "横向图签", true, "rbA0", 0, 7);
             }))
             using (Form_AddTQ form = new Form_AddTQ())
@@ -57,6 +63,7 @@ namespace Revit.Archive.Tests
             Assert.False(a3Vertical);
             Assert.True(a3Horizontal);
             Assert.True(stayed);
+            Assert.True(stayedWhenGone);
             Assert.Equal(new object[] { true, "A0", 2.375 }, parameters);
         }
 
@@ -93,9 +100,11 @@ namespace Revit.Archive.Tests
         {
             Document doc;
             ExternalCommandData data = Revit.Open(out doc, "sheets.rvt.xml");
-            using (new Ui().On<Form_AddTQ>(f => Choose(f, "竖向图签", false, "rbA2", 0, 0)))
+            using (new Ui().On<Form_AddTQ>(f => Choose(f, "竖向图签", false, "rbA2", 0, 2)))
                 Assert.Equal(Result.Succeeded, Revit.Run(new ModifyTitleBlock(), data));
-            Assert.Equal(new double[] { 0, 420, 594, 10, 25, 10 }, Sizes(RevitHelper.GetTKFamilyInstanceOnView(doc, doc.ActiveView)));
+            FamilyInstance block = RevitHelper.GetTKFamilyInstanceOnView(doc, doc.ActiveView);
+            Assert.Equal(new double[] { 0, 420, 742.5, 10, 25, 10 }, Sizes(block));
+            Assert.Equal("PDF_A2_2_8", RevitHelper.GeneratePlottingDrawInfoViewFromTKFamilyInstance(doc, doc.ActiveView, block).PrintPaperType);
 
             data = Revit.Open(out doc);
             using (Ui ui = new Ui().On<Form_AddTQ>(f => Choose(f, "竖向图签", false, "rbA2", 0, 0)))

@@ -22,7 +22,7 @@ namespace Revit.Archive.Tests
             Assert.True(RevitHelper.UpdateInstanceTQParameters(block, true, "A3", 0));
             Assert.Equal(new double[] { 1, 420, 297, 25, 5, 5 }, Sizes(block));
             Assert.True(RevitHelper.UpdateInstanceTQParameters(block, false, "A4", 0.125));
-            Assert.Equal(new double[] { 0, 236.25, 297, 5, 25, 5 }, Sizes(block));
+            Assert.Equal(new double[] { 0, 210, 334.125, 5, 25, 5 }, Sizes(block));
         }
 
         static double[] Sizes(FamilyInstance block)
@@ -49,6 +49,10 @@ namespace Revit.Archive.Tests
             Assert.Equal("A2", pdiv.TKType);
             Assert.Equal("PDF_A2", pdiv.PrintPaperType);
             Assert.Equal(594m, pdiv.DrawWidth);
+
+            RevitHelper.UpdateInstanceTQParameters(block, true, "A4", 0);
+            pdiv = RevitHelper.GeneratePlottingDrawInfoViewFromTKFamilyInstance(doc, horizontal, block);
+            Assert.Equal("PDF_A4", pdiv.PrintPaperType);
 
             block.get_Parameter("GapLength").Set(20 / Revit.Balance);
             using (Ui ui = new Ui())
