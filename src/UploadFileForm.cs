@@ -264,12 +264,10 @@ namespace Revit.Archive
             Int64 diffBytes = e.BytesTransferred / _bytesPerStep - _totalTransferredBytes / _bytesPerStep;
             if (diffBytes >= 0)
             {
-                // Increment runs on the UI thread via Invoke. A negative diff means the counter
-                // dropped, which is taken as the start of a new file, so nothing is added.
+                // Increment runs on the UI thread via Invoke. The counter is set back to zero
+                // before each file, so a new file's first bytes are counted too.
                 this.ProgressBar_Upload.Invoke(new IncrementProgress(this.ProgressBar_Upload.Increment), Convert.ToInt32(diffBytes));
             }
-            // The counter is kept even when the diff was negative, so the next event measures from
-            // the new file's running total.
             _totalTransferredBytes = e.BytesTransferred;
         }
 
