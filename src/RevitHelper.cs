@@ -45,22 +45,19 @@ namespace Revit.Archive
             MaterialSet mates = elem.Materials;
             foreach (Material mate in mates)
             {
-                Type type = mate.GetType();
-                String material = mate.Name;
-
                 Color rgb = Color.FromArgb((int)GetParameterValue(mate, BuiltInParameter.MATERIAL_PARAM_COLOR));
 
-                int tou = (int)GetParameterValue(mate, BuiltInParameter.MATERIAL_PARAM_TRANSPARENCY);
+                int transparency = (int)GetParameterValue(mate, BuiltInParameter.MATERIAL_PARAM_TRANSPARENCY);
 
                 // Transparency 0 to 100 becomes an alpha of 255 down to 0. For example, 40 gives
                 // 153.
-                int Transparency = (int)((1 - tou / 100.0) * 255);
+                int alpha = (int)((1 - transparency / 100.0) * 255);
                 // The channels are written blue, green, red, then alpha, each padded to three
                 // digits.
                 color = rgb.B.ToString("000") +
                 "-" + rgb.G.ToString("000") +
                 "-" + rgb.R.ToString("000") +
-                "-" + Transparency.ToString("000");
+                "-" + alpha.ToString("000");
 
             }
 
@@ -270,20 +267,19 @@ namespace Revit.Archive
         //为视图中的标题栏插入条形码
         public static bool CreateBarCodeOnView(Document doc, ViewSheet vs, string barCode)
         {
-            View currentProcessView = vs;
-            FamilyInstance TKFamilyInstance = GetTKFamilyInstanceOnView(doc, currentProcessView);
+            FamilyInstance TKFamilyInstance = GetTKFamilyInstanceOnView(doc, vs);
 
             if (null != TKFamilyInstance)
             {
-                PlottingDrawInfoView pdiv = GeneratePlottingDrawInfoViewFromTKFamilyInstance(doc, currentProcessView, TKFamilyInstance);
+                PlottingDrawInfoView pdiv = GeneratePlottingDrawInfoViewFromTKFamilyInstance(doc, vs, TKFamilyInstance);
                 // A title block that is not recognised has been reported; its sheet is left alone.
                 if (null == pdiv)
                     return false;
                 // A sheet whose gap strip already holds elements is skipped.
-                if (!IsHavedBarCode(doc, currentProcessView, pdiv))
+                if (!IsHavedBarCode(doc, vs, pdiv))
                 {
                     pdiv.BarCodeString = barCode;
-                    InsertBarCode(doc, currentProcessView, TKFamilyInstance, pdiv);
+                    InsertBarCode(doc, vs, TKFamilyInstance, pdiv);
                 }
             }
 
@@ -295,11 +291,11 @@ namespace Revit.Archive
         {
             List<ViewSheet> ViewSheetList = new List<ViewSheet>();
 
-            ElementClassFilter pro_filter = new ElementClassFilter(typeof(ViewSheet));
-            FilteredElementCollector pro_spem = new FilteredElementCollector(doc);
-            IList<Element> rpoly_instances = pro_spem.WherePasses(pro_filter).ToElements();
+            ElementClassFilter filter = new ElementClassFilter(typeof(ViewSheet));
+            FilteredElementCollector collector = new FilteredElementCollector(doc);
+            IList<Element> elements = collector.WherePasses(filter).ToElements();
 
-            foreach (Element elem in rpoly_instances)
+            foreach (Element elem in elements)
             {
                 if (elem is ViewSheet)
                     ViewSheetList.Add(elem as ViewSheet);
@@ -311,10 +307,10 @@ namespace Revit.Archive
         //查找视图中已经绘制的条形码
         public static bool FindBarCodeOnView(Document doc, View currentProcessView)
         {
-            ElementClassFilter pro_filter = new ElementClassFilter(typeof(Autodesk.Revit.DB.Group));
-            FilteredElementCollector pro_spem = new FilteredElementCollector(doc);
-            IList<Element> rpoly_instances = pro_spem.WherePasses(pro_filter).ToElements();
-            foreach (Element elem in rpoly_instances)
+            ElementClassFilter filter = new ElementClassFilter(typeof(Autodesk.Revit.DB.Group));
+            FilteredElementCollector collector = new FilteredElementCollector(doc);
+            IList<Element> elements = collector.WherePasses(filter).ToElements();
+            foreach (Element elem in elements)
             {
                 // Matches groups owned by this view whose name contains "BarCode".
                 if (elem.OwnerViewId == currentProcessView.Id && elem.Name.Contains("BarCode"))
@@ -366,7 +362,7 @@ namespace Revit.Archive
                 trans.Start();
                 // The group takes every line and text note made above, so the bar code can be
                 // found and moved as one element.
-                Group group = doc.Create.NewGroup(elemSet);
+                doc.Create.NewGroup(elemSet);
                 trans.Commit();
                 trans.Dispose();
 
@@ -535,13 +531,13 @@ namespace Revit.Archive
             // Horizontal bars run in the negative X direction from the start point, and both ends
             // are pulled in by half the line width. The line shape is made in its own transaction
             // before the detail curve is created in the next one.
-            Line curveslineb = app.Create.NewLine(new XYZ(startPoint.X - lineWidth / 2, startPoint.Y, startPoint.Z), new XYZ(startPoint.X - Height + lineWidth / 2, startPoint.Y, startPoint.Z), true);
+            Line barLine = app.Create.NewLine(new XYZ(startPoint.X - lineWidth / 2, startPoint.Y, startPoint.Z), new XYZ(startPoint.X - Height + lineWidth / 2, startPoint.Y, startPoint.Z), true);
             trans.Commit();
             trans.Dispose();
 
             trans = new Transaction(doc, "DetailLine");
             trans.Start();
-            Autodesk.Revit.DB.DetailLine detailLine = doc.Create.NewDetailCurve(currentProcessView, curveslineb) as Autodesk.Revit.DB.DetailLine;
+            Autodesk.Revit.DB.DetailLine detailLine = doc.Create.NewDetailCurve(currentProcessView, barLine) as Autodesk.Revit.DB.DetailLine;
 
             detailLine.LineStyle = lineGraphicsStyle;
             // This sets the colour on the line category, so it applies to every line of that
@@ -560,13 +556,13 @@ namespace Revit.Archive
             trans.Start();
             // Vertical bars run upward in Y from the start point, with both ends trimmed by half
             // the line width.
-            Line curveslineb = app.Create.NewLine(new XYZ(startPoint.X, startPoint.Y + lineWidth / 2, startPoint.Z), new XYZ(startPoint.X, startPoint.Y + Height - lineWidth / 2, startPoint.Z), true);
+            Line barLine = app.Create.NewLine(new XYZ(startPoint.X, startPoint.Y + lineWidth / 2, startPoint.Z), new XYZ(startPoint.X, startPoint.Y + Height - lineWidth / 2, startPoint.Z), true);
             trans.Commit();
             trans.Dispose();
 
             trans = new Transaction(doc, "DetailLine");
             trans.Start();
-            Autodesk.Revit.DB.DetailLine detailLine = doc.Create.NewDetailCurve(currentProcessView, curveslineb) as Autodesk.Revit.DB.DetailLine;
+            Autodesk.Revit.DB.DetailLine detailLine = doc.Create.NewDetailCurve(currentProcessView, barLine) as Autodesk.Revit.DB.DetailLine;
 
             detailLine.LineStyle = lineGraphicsStyle;
 
@@ -699,13 +695,13 @@ namespace Revit.Archive
         public static void DrawHorizontalText(Document doc, View currentProcessView, ref ElementSet elemSet, XYZ orignPoint, double Height, string Name)
         {
             //取得方向
-            XYZ Direction = new XYZ(0.0, 1, 0);
-            XYZ Direction2 = new XYZ(-1, 0, 0);
+            XYZ baseDirection = new XYZ(0.0, 1, 0);
+            XYZ upDirection = new XYZ(-1, 0, 0);
             Transaction trans = new Transaction(doc, "Text");
             trans.Start();
             // The base and up directions (+Y, -X) turn the text to run along the horizontal bar
             // code's Y axis.
-            TextNote textn = doc.Create.NewTextNote(currentProcessView, orignPoint, Direction, Direction2, 0.0, TextAlignFlags.TEF_ALIGN_LEFT, Name);
+            TextNote textn = doc.Create.NewTextNote(currentProcessView, orignPoint, baseDirection, upDirection, 0.0, TextAlignFlags.TEF_ALIGN_LEFT, Name);
             textn.Width = Height;
 
             // This writes the text size on the shared TextNoteType, so every note of that type
@@ -726,11 +722,11 @@ namespace Revit.Archive
         /// <param name="Name">内容</param>
         public static void DrawVerticalText(Document doc, View currentProcessView, ref ElementSet elemSet, XYZ orignPoint, double Height, string Name)
         {
-            XYZ Direction = new XYZ(1, 0, 0);
-            XYZ Direction2 = new XYZ(0, 1, 0);
+            XYZ baseDirection = new XYZ(1, 0, 0);
+            XYZ upDirection = new XYZ(0, 1, 0);
             Transaction trans = new Transaction(doc, "Text");
             trans.Start();
-            TextNote textn = doc.Create.NewTextNote(currentProcessView, orignPoint, Direction, Direction2, 0.0, TextAlignFlags.TEF_ALIGN_LEFT, Name);
+            TextNote textn = doc.Create.NewTextNote(currentProcessView, orignPoint, baseDirection, upDirection, 0.0, TextAlignFlags.TEF_ALIGN_LEFT, Name);
             textn.Width = Height;
             RevitHelper.SetParameterValue(textn.TextNoteType, "文字大小", 0, Height);
 
@@ -747,12 +743,12 @@ namespace Revit.Archive
             try
             {
                 _GraphicsStyleList = new List<GraphicsStyle>();
-                Category familyCategory = doc.Settings.Categories[BuiltInCategory.OST_Lines];
+                Category linesCategory = doc.Settings.Categories[BuiltInCategory.OST_Lines];
                 List<Element> resultElements = new List<Element>();
                 ElementClassFilter classFilter = new ElementClassFilter(typeof(GraphicsStyle));
-                FilteredElementCollector allFamilies = new FilteredElementCollector(doc);
-                IList<Element> familySymbols = allFamilies.WherePasses(classFilter).ToElements();
-                resultElements.AddRange(familySymbols);
+                FilteredElementCollector collector = new FilteredElementCollector(doc);
+                IList<Element> graphicsStyles = collector.WherePasses(classFilter).ToElements();
+                resultElements.AddRange(graphicsStyles);
 
                 GraphicsStyle gs;
                 foreach (Element elem in resultElements)
@@ -761,7 +757,7 @@ namespace Revit.Archive
 
                     // Keeps only subcategories of Lines, which are the user line styles looked up
                     // by name afterwards.
-                    if (null != gs && null != gs.GraphicsStyleCategory && null != gs.GraphicsStyleCategory.Parent && gs.GraphicsStyleCategory.Parent.Name == familyCategory.Name)
+                    if (null != gs && null != gs.GraphicsStyleCategory && null != gs.GraphicsStyleCategory.Parent && gs.GraphicsStyleCategory.Parent.Name == linesCategory.Name)
                     {
                         _GraphicsStyleList.Add(gs);
                     }
@@ -956,17 +952,16 @@ namespace Revit.Archive
             try
             {
 
-                View currentProcessView = vs;
-                FamilyInstance TKFamilyInstance = GetTKFamilyInstanceOnView(doc, currentProcessView);
+                FamilyInstance TKFamilyInstance = GetTKFamilyInstanceOnView(doc, vs);
 
                 if (null != TKFamilyInstance)
                 {
-                    PlottingDrawInfoView pdiv = GeneratePlottingDrawInfoViewFromTKFamilyInstance(doc, currentProcessView, TKFamilyInstance);
+                    PlottingDrawInfoView pdiv = GeneratePlottingDrawInfoViewFromTKFamilyInstance(doc, vs, TKFamilyInstance);
                     if (null == pdiv)
                         return false;
                     // Sheets that already have a bar code are archived again under their stored
                     // code instead of asking the service for a new one.
-                    if (!IsHavedBarCode(doc, currentProcessView, pdiv))
+                    if (!IsHavedBarCode(doc, vs, pdiv))
                     {
                         pdiv.GeneratePlottingDraw();
                         // The registry service issues the code for this sheet. Anything other than
@@ -981,7 +976,7 @@ namespace Revit.Archive
                         pdiv.BarCodeString = barcodestring;
                         // This runs again so the record carries the code just issued.
                         pdiv.GeneratePlottingDraw();
-                        if (!InsertBarCode(doc, currentProcessView, TKFamilyInstance, pdiv))
+                        if (!InsertBarCode(doc, vs, TKFamilyInstance, pdiv))
                             return false;
                     }
                     else
@@ -1121,10 +1116,8 @@ namespace Revit.Archive
                 string[] nameArr = new string[collection.Count];
                 // Mono leaves StringCollection.CopyTo(string[], int) unimplemented; the ICollection one copies the same.
                 ((System.Collections.ICollection)collection).CopyTo(nameArr, 0);
-                List<string> printers = new List<string>();
                 foreach (string name in nameArr)
                 {
-                    printers.Add(name);
                     if (printer == name)
                         return true;
                 }
@@ -1328,13 +1321,9 @@ namespace Revit.Archive
                 if (null == currentProcessView)
                     return false;
 
-                Form_AddTQ frm = new Form_AddTQ();
-                frm.Text = "添加图签";
-                Form_AddTQ dlg = frm;
-                if (dlg != null)
-                {
-                    dlg.initView(true);
-                }
+                Form_AddTQ dlg = new Form_AddTQ();
+                dlg.Text = "添加图签";
+                dlg.initView(true);
                 if (dlg.ShowDialog() == System.Windows.Forms.DialogResult.OK)
                 {
                     object[] parameters = dlg.GetParameters();
@@ -1363,13 +1352,9 @@ namespace Revit.Archive
                 if (!InitSharedParametersForTitleBlock(doc))
                     return false;
 
-                Form_AddTQ frm = new Form_AddTQ();
-                frm.Text = "修改图签类型";
-                Form_AddTQ dlg = frm;
-                if (dlg != null)
-                {
-                    dlg.initView(true);
-                }
+                Form_AddTQ dlg = new Form_AddTQ();
+                dlg.Text = "修改图签类型";
+                dlg.initView(true);
                 if (dlg.ShowDialog() == System.Windows.Forms.DialogResult.OK)
                 {
                     object[] parameters = dlg.GetParameters();
@@ -1465,21 +1450,10 @@ namespace Revit.Archive
                 List<FamilyInstance> fItems = new List<FamilyInstance>();
                 foreach (Element elem in collector.ToElements())
                 {
-                    if (elem is FamilyInstance)
+                    FamilyInstance fItem = elem as FamilyInstance;
+                    if (null != fItem)
                     {
-                        FamilyInstance fItem = elem as FamilyInstance;
-                        if (null != fItem)
-                        {
-                            fItems.Add(fItem);
-                        }
-                        else
-                        {
-                            continue;
-                        }
-                    }
-                    else
-                    {
-                        continue;
+                        fItems.Add(fItem);
                     }
                 }
                 if (fItems.Count < 1)
@@ -1525,20 +1499,20 @@ namespace Revit.Archive
             {
                 // These parameters must exist on the family. A missing one raises an exception,
                 // which is reported and returns false.
-                Parameter param = curFamily.get_Parameter("IsHorizontal");
-                Parameter param2 = curFamily.get_Parameter("Length");
-                Parameter param3 = curFamily.get_Parameter("Width");
-                Parameter param4 = curFamily.get_Parameter("GapWidth");
-                Parameter param5 = curFamily.get_Parameter("GapLength");
-                Parameter param6 = curFamily.get_Parameter("GapBottomRight");
+                Parameter isHorizontalParam = curFamily.get_Parameter("IsHorizontal");
+                Parameter lengthParam = curFamily.get_Parameter("Length");
+                Parameter widthParam = curFamily.get_Parameter("Width");
+                Parameter gapWidthParam = curFamily.get_Parameter("GapWidth");
+                Parameter gapLengthParam = curFamily.get_Parameter("GapLength");
+                Parameter gapBottomRightParam = curFamily.get_Parameter("GapBottomRight");
 
                 // The gaps are set first. For A3 and A4 the 10 gaps are then overwritten with 5.
                 if (IsHoriziontal)
                 {
-                    param.Set(1);
-                    param5.Set(25 / _BalanceParameter);
-                    param4.Set(10 / _BalanceParameter);
-                    param6.Set(10 / _BalanceParameter);
+                    isHorizontalParam.Set(1);
+                    gapLengthParam.Set(25 / _BalanceParameter);
+                    gapWidthParam.Set(10 / _BalanceParameter);
+                    gapBottomRightParam.Set(10 / _BalanceParameter);
                     switch (TKType)
                     {
                         case "A0":
@@ -1546,28 +1520,28 @@ namespace Revit.Archive
                             // stays at the standard size. All figures are divided by
                             // _BalanceParameter, which
                             // GeneratePlottingDrawInfoViewFromTKFamilyInstance reverses.
-                            param2.Set(1189 / _BalanceParameter * (1 + Muliple));
-                            param3.Set(841 / _BalanceParameter);
+                            lengthParam.Set(1189 / _BalanceParameter * (1 + Muliple));
+                            widthParam.Set(841 / _BalanceParameter);
                             break;
                         case "A1":
-                            param2.Set(841 / _BalanceParameter * (1 + Muliple));
-                            param3.Set(594 / _BalanceParameter);
+                            lengthParam.Set(841 / _BalanceParameter * (1 + Muliple));
+                            widthParam.Set(594 / _BalanceParameter);
                             break;
                         case "A2":
-                            param2.Set(594 / _BalanceParameter * (1 + Muliple));
-                            param3.Set(420 / _BalanceParameter);
+                            lengthParam.Set(594 / _BalanceParameter * (1 + Muliple));
+                            widthParam.Set(420 / _BalanceParameter);
                             break;
                         case "A3":
-                            param4.Set(5 / _BalanceParameter);
-                            param6.Set(5 / _BalanceParameter);
-                            param2.Set(420 / _BalanceParameter * (1 + Muliple));
-                            param3.Set(297 / _BalanceParameter);
+                            gapWidthParam.Set(5 / _BalanceParameter);
+                            gapBottomRightParam.Set(5 / _BalanceParameter);
+                            lengthParam.Set(420 / _BalanceParameter * (1 + Muliple));
+                            widthParam.Set(297 / _BalanceParameter);
                             break;
                         case "A4":
-                            param4.Set(5 / _BalanceParameter);
-                            param6.Set(5 / _BalanceParameter);
-                            param2.Set(297 / _BalanceParameter * (1 + Muliple));
-                            param3.Set(210 / _BalanceParameter);
+                            gapWidthParam.Set(5 / _BalanceParameter);
+                            gapBottomRightParam.Set(5 / _BalanceParameter);
+                            lengthParam.Set(297 / _BalanceParameter * (1 + Muliple));
+                            widthParam.Set(210 / _BalanceParameter);
 
                             break;
                         default: break;
@@ -1578,37 +1552,37 @@ namespace Revit.Archive
                     // For vertical sheets the 25 binding gap moves to GapWidth. That is how the
                     // reader tells orientation from the gaps. The lengthening goes on the long
                     // side, now Width, as the reader expects.
-                    param.Set(0);
-                    param5.Set(10 / _BalanceParameter); ;
-                    param4.Set(25 / _BalanceParameter);
-                    param6.Set(10 / _BalanceParameter);
+                    isHorizontalParam.Set(0);
+                    gapLengthParam.Set(10 / _BalanceParameter);
+                    gapWidthParam.Set(25 / _BalanceParameter);
+                    gapBottomRightParam.Set(10 / _BalanceParameter);
                     switch (TKType)
                     {
                         case "A0":
-                            param2.Set(841 / _BalanceParameter);
-                            param3.Set(1189 / _BalanceParameter * (1 + Muliple));
+                            lengthParam.Set(841 / _BalanceParameter);
+                            widthParam.Set(1189 / _BalanceParameter * (1 + Muliple));
 
                             break;
                         case "A1":
-                            param2.Set(594 / _BalanceParameter);
-                            param3.Set(841 / _BalanceParameter * (1 + Muliple));
+                            lengthParam.Set(594 / _BalanceParameter);
+                            widthParam.Set(841 / _BalanceParameter * (1 + Muliple));
 
                             break;
                         case "A2":
-                            param2.Set(420 / _BalanceParameter);
-                            param3.Set(594 / _BalanceParameter * (1 + Muliple));
+                            lengthParam.Set(420 / _BalanceParameter);
+                            widthParam.Set(594 / _BalanceParameter * (1 + Muliple));
                             break;
                         case "A3":
-                            param6.Set(5 / _BalanceParameter);
-                            param5.Set(5 / _BalanceParameter);
-                            param2.Set(297 / _BalanceParameter);
-                            param3.Set(420 / _BalanceParameter * (1 + Muliple));
+                            gapBottomRightParam.Set(5 / _BalanceParameter);
+                            gapLengthParam.Set(5 / _BalanceParameter);
+                            lengthParam.Set(297 / _BalanceParameter);
+                            widthParam.Set(420 / _BalanceParameter * (1 + Muliple));
                             break;
                         case "A4":
-                            param5.Set(5 / _BalanceParameter);
-                            param6.Set(5 / _BalanceParameter);
-                            param2.Set(210 / _BalanceParameter);
-                            param3.Set(297 / _BalanceParameter * (1 + Muliple));
+                            gapLengthParam.Set(5 / _BalanceParameter);
+                            gapBottomRightParam.Set(5 / _BalanceParameter);
+                            lengthParam.Set(210 / _BalanceParameter);
+                            widthParam.Set(297 / _BalanceParameter * (1 + Muliple));
                             break;
                         default: break;
                     }
@@ -1657,11 +1631,11 @@ namespace Revit.Archive
                     return false;
                 //创建族实例
                 XYZ point1 = new XYZ(0, 0, 0);
-                Transaction TransTest = new Transaction(doc, "创建族实例");
-                TransTest.Start();
+                Transaction trans3 = new Transaction(doc, "创建族实例");
+                trans3.Start();
                 // The title block is placed at the origin of the view before its size is set.
                 FamilyInstance newInstance = doc.Create.NewFamilyInstance(point1, famSymbol, view);
-                TransTest.Commit();
+                trans3.Commit();
 
                 Transaction trans4 = new Transaction(doc, "修改参数");
                 trans4.Start();
@@ -1680,13 +1654,13 @@ namespace Revit.Archive
             try
             {
                 // Only the first title block in the sheet is used.
-                ElementCategoryFilter pro_filter = new ElementCategoryFilter(BuiltInCategory.OST_TitleBlocks);
-                FilteredElementCollector pro_spem = new FilteredElementCollector(doc, currentProcessView.Id);
-                IList<Element> rpoly_instances = pro_spem.WherePasses(pro_filter).ToElements();
-                if (null != rpoly_instances && rpoly_instances.Count > 0)
+                ElementCategoryFilter filter = new ElementCategoryFilter(BuiltInCategory.OST_TitleBlocks);
+                FilteredElementCollector collector = new FilteredElementCollector(doc, currentProcessView.Id);
+                IList<Element> elements = collector.WherePasses(filter).ToElements();
+                if (null != elements && elements.Count > 0)
                 {
                     // A null return also comes from an exception, after the message is shown.
-                    return rpoly_instances[0] as FamilyInstance;
+                    return elements[0] as FamilyInstance;
                 }
             }
             catch (Exception ex)
@@ -1963,16 +1937,14 @@ namespace Revit.Archive
         {
             try
             {
-                Category familyCategory = doc.Settings.Categories[BuiltInCategory.OST_ProjectInformation];
-
                 ElementClassFilter classFilter = new ElementClassFilter(typeof(ProjectInfo));
-                FilteredElementCollector allFamilies = new FilteredElementCollector(doc);
-                IList<Element> spTitle = allFamilies.WherePasses(classFilter).ToElements();
-                if (null != spTitle && spTitle.Count > 0)
+                FilteredElementCollector collector = new FilteredElementCollector(doc);
+                IList<Element> projectInfos = collector.WherePasses(classFilter).ToElements();
+                if (null != projectInfos && projectInfos.Count > 0)
                 {
                     // The first ProjectInfo element is cached in a static field and later reads
                     // and writes go through it, so it must be refreshed for each document.
-                    _ProjectInfo = spTitle[0] as ProjectInfo;
+                    _ProjectInfo = projectInfos[0] as ProjectInfo;
                     return true;
                 }
                 return false;
