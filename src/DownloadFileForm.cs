@@ -264,8 +264,7 @@ namespace Revit.Archive
 		{
 			if (this.InvokeRequired)
 			{
-				object[] objArr = new object[1] { (object)text };
-				this.Invoke(new SafeCallBackSetLabelText(SetLabelText), objArr);
+				this.Invoke(new SafeCallBackSetLabelText(SetLabelText), new object[] { text });
 			}
 			else
 			{
@@ -281,37 +280,35 @@ namespace Revit.Archive
 		{
 			if (this.InvokeRequired)
 			{
-				object[] objArr = new object[1] { (object)replyCode };
-				this.Invoke(new SafeCallBackConvertException(ConvertException), objArr);
+				this.Invoke(new SafeCallBackConvertException(ConvertException), new object[] { replyCode });
 			}
 			else
 			{
-				int code = replyCode;
 				// 421, 425, 426 and 450 share the server-unavailable message, 452 means the server
 				// is out of space, 530 means login failed, and 550 and 553 both report a missing
 				// file. Any other code gets the generic message.
-				switch (code)
+				switch (replyCode)
 				{
 					case 421:
 					case 425:
 					case 426:
 					case 450:
-						MessageBox.Show((IWin32Window)this, "数据存储服务器不能使用，请检查网络或者联系系统管理员", "错误", MessageBoxButtons.OK, MessageBoxIcon.Error);
+						MessageBox.Show(this, "数据存储服务器不能使用，请检查网络或者联系系统管理员", "错误", MessageBoxButtons.OK, MessageBoxIcon.Error);
 						break;
 					case 452:
-						MessageBox.Show((IWin32Window)this, "数据存储服务器磁盘空间不足，请联系系统管理员", "错误", MessageBoxButtons.OK, MessageBoxIcon.Error);
+						MessageBox.Show(this, "数据存储服务器磁盘空间不足，请联系系统管理员", "错误", MessageBoxButtons.OK, MessageBoxIcon.Error);
 						break;
 					case 530:
-						MessageBox.Show((IWin32Window)this, "无法登录数据存储服务器，请检查网络或者联系系统管理员", "错误", MessageBoxButtons.OK, MessageBoxIcon.Error);
+						MessageBox.Show(this, "无法登录数据存储服务器，请检查网络或者联系系统管理员", "错误", MessageBoxButtons.OK, MessageBoxIcon.Error);
 						break;
                     case 550:
-                        MessageBox.Show((IWin32Window)this, "请求的文件不存在", "错误", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                        MessageBox.Show(this, "请求的文件不存在", "错误", MessageBoxButtons.OK, MessageBoxIcon.Error);
                         break;
 					case 553:
-						MessageBox.Show((IWin32Window)this, "请求的文件不存在", "错误", MessageBoxButtons.OK, MessageBoxIcon.Error);
+						MessageBox.Show(this, "请求的文件不存在", "错误", MessageBoxButtons.OK, MessageBoxIcon.Error);
 						break;
 					default:
-						MessageBox.Show((IWin32Window)this, "数据存储服务器发生未知的错误，请联系系统管理员", "错误", MessageBoxButtons.OK, MessageBoxIcon.Error);
+						MessageBox.Show(this, "数据存储服务器发生未知的错误，请联系系统管理员", "错误", MessageBoxButtons.OK, MessageBoxIcon.Error);
 						break;
 				}
 			}

@@ -97,7 +97,7 @@ namespace Revit.Archive
         {
             //获取目录下的子项集合
             List<WCF.CAD.Common.TitleBlockFile> dbfList = WCF.CAD.Common.ServiceHepler_CAD.MLSService.TitleBlockFile_GetLessListByParentID((this.treeView_Block.SelectedNode.Tag as WCF.CAD.Common.TitleBlockCategory).ID);
-            this.m_dbfViewList = TransferOpinionToView(dbfList);
+            this.m_dbfViewList = TransferFileToView(dbfList);
 
             //图签文件展示区域重新绑定数据
             BindDataGridData();
@@ -241,7 +241,7 @@ namespace Revit.Archive
                         filedir.Create();
 
                     //创建图纸文件
-                    FileInfo tempFileInfo = new FileInfo(Path.Combine(dirStr, fileName + string.Format(".{0}", "rfa")));
+                    FileInfo tempFileInfo = new FileInfo(Path.Combine(dirStr, fileName + ".rfa"));
 
                     // The file is written only when it is not already on disk or the user asks for
                     // the latest server copy. Otherwise the existing local file is reused as it
@@ -292,10 +292,9 @@ namespace Revit.Archive
 
                 this.treeView_Block.Nodes.Clear();
 
-                TreeNode tempTreeNodeX;
                 foreach (WCF.CAD.Common.TitleBlockCategory tbc in tbcList)
                 {
-                    tempTreeNodeX = AddNode(tbc);
+                    AddNode(tbc);
                 }
 
                 //默认选择的节点
@@ -311,7 +310,7 @@ namespace Revit.Archive
 
                         //获取目录下的子项集合
                         List<WCF.CAD.Common.TitleBlockFile> dbfList = WCF.CAD.Common.ServiceHepler_CAD.MLSService.TitleBlockFile_GetLessListByParentID((this.treeView_Block.Nodes[0].FirstNode.Tag as WCF.CAD.Common.TitleBlockCategory).ID);
-                        this.m_dbfViewList = TransferOpinionToView(dbfList);
+                        this.m_dbfViewList = TransferFileToView(dbfList);
 
                         //图签文件展示区域重新绑定数据
                         BindDataGridData();
@@ -418,7 +417,7 @@ namespace Revit.Archive
         /// <summary>
         /// 图签文件到视图转换
         /// </summary>
-        private List<TitleBlockFile_UserView> TransferOpinionToView(List<WCF.CAD.Common.TitleBlockFile> dbfList)
+        private List<TitleBlockFile_UserView> TransferFileToView(List<WCF.CAD.Common.TitleBlockFile> dbfList)
         {
             List<TitleBlockFile_UserView> viewList = new List<TitleBlockFile_UserView>();
             try
@@ -449,8 +448,7 @@ namespace Revit.Archive
         {
             Double length = 0;
 
-            Object[] preValues;
-            preValues = preValues = this.GetParameters();
+            Object[] preValues = this.GetParameters();
 
             // A null result from GetParameters also returns false here.
             if (null == preValues || preValues.Length != 3)

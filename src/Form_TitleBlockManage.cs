@@ -530,20 +530,18 @@ namespace Revit.Archive
             {
                 // Needs a selected node whose Tag is a category. Callers set the selection before
                 // calling this.
-                List<TitleBlockFile> dbcList = ServiceHepler_CAD.MLSService.TitleBlockFile_GetListByParentID((treeView_Block.SelectedNode.Tag as TitleBlockCategory).ID);
-                List<TitleBlockFile_UserView> dbfList = new List<TitleBlockFile_UserView>();
-                if (dbcList != null && dbcList.Count > 0)
+                List<TitleBlockFile> fileList = ServiceHepler_CAD.MLSService.TitleBlockFile_GetListByParentID((treeView_Block.SelectedNode.Tag as TitleBlockCategory).ID);
+                List<TitleBlockFile_UserView> viewList = new List<TitleBlockFile_UserView>();
+                if (fileList != null && fileList.Count > 0)
                 {
-                    TitleBlockFile_UserView df;
-                    foreach (TitleBlockFile db in dbcList)
+                    foreach (TitleBlockFile db in fileList)
                     {
-                        df = new TitleBlockFile_UserView(db);
-                        dbfList.Add(df);
+                        viewList.Add(new TitleBlockFile_UserView(db));
                     }
                 }
                 // The field is replaced only after the full list is built. If the service call
                 // throws, the old list stays.
-                _TitleBlockFile_UserViewList = dbfList;
+                _TitleBlockFile_UserViewList = viewList;
             }
             catch (Exception ee)
             {
@@ -631,8 +629,7 @@ namespace Revit.Archive
         private object GetSelectedObject(IDataObject data)
         {
             //如果有Object对象就表示是DataGridViewRow或者TreeNode
-            object myObject = data.GetData(typeof(object));
-            return myObject;
+            return data.GetData(typeof(object));
         }
 
         #endregion
@@ -684,14 +681,14 @@ namespace Revit.Archive
         {
             try
             {
-                List<TitleBlockCategory> dCBC = ServiceHepler_CAD.MLSService.TitleBlockCategory_GetListAll();
+                List<TitleBlockCategory> categoryList = ServiceHepler_CAD.MLSService.TitleBlockCategory_GetListAll();
                 treeView_Block.Nodes.Clear();
-                if (dCBC != null && dCBC.Count > 0)
+                if (categoryList != null && categoryList.Count > 0)
                 {
                     //循环增加节点
-                    foreach (TitleBlockCategory DCBay in dCBC)
+                    foreach (TitleBlockCategory category in categoryList)
                     {
-                        TreeNode tn = AddNode(DCBay);
+                        AddNode(category);
                     }
                     // After all nodes are added, the tree is expanded, the first root is selected
                     // and its files are loaded. With no categories, the grid stays empty.
